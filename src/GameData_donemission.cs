@@ -1,0 +1,7 @@
+public struct GameData_donemission
+{
+    public int success;
+    public int pointsEarn;
+    public string des;
+    public string err;
+}

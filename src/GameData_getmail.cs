@@ -1,0 +1,6 @@
+public struct GameData_getmail
+{
+    public int ID;
+    public string des;
+    public int leibie;
+}
