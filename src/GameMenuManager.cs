@@ -189,7 +189,7 @@ public class GameMenuManager : MonoBehaviour {
             GameSoundManager.playBtn();
             serverIndex = index;
             label_server[serverIndex].text = GameTextManager.green + GameDataManager.gameData_serverName[index].name;
-            str_serverName = "http://game-server.example:" + GameDataManager.gameData_serverName[index].port + "/socket.io/";
+            str_serverName = "http://" + GameWWWManager.serverHost + ":" + GameDataManager.gameData_serverName[index].port + "/socket.io/";
 
             GameWWWManager.Order_registerOrLogin(user_account, user_password, mode);
         }

@@ -14,13 +14,14 @@ public class GameWWWManager : MonoBehaviour {
 	static float blockTime = 0;
 	static float blockTime_current = 0;
 	static float blockTime_previous = 0;
+	public static string serverHost = "game-server.example";
 	IEnumerator Start(){
 		uiRoot = GameObject.Find("UI Root");
 
 		blockTime = 0;
 		blockTime_current = Time.time;
 		blockTime_previous = Time.time;
-		string url = "http://game-server.example:3001";
+		string url = "http://" + serverHost + ":3001";
 		yield return WWW_getJson_serverName(url);
 		yield return null;
 	}
