@@ -290,7 +290,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
             }
 
             mapNameStr = GameDataManager.gameData_getMap[mapId].name;
-            GameData_getMap_guai_info currentGuai = GameDataManager.gameData_getMap[mapId].guai[index1];
+            GameData_getMap_guai currentGuai = GameDataManager.gameData_getMap[mapId].guai[index1];
             mapName.text = "竞技场";
         }
         else if (GameDataManager.gameData_daguai.success)//区域有玩家
@@ -312,7 +312,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
             }
 
             mapNameStr = GameDataManager.gameData_getMap[mapId].name;
-            GameData_getMap_guai_info currentGuai = GameDataManager.gameData_getMap[mapId].guai[index1];
+            GameData_getMap_guai currentGuai = GameDataManager.gameData_getMap[mapId].guai[index1];
             mapName.text = "竞技场";
 
 

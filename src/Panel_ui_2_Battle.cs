@@ -753,7 +753,7 @@ public class Panel_ui_2_Battle : MonoBehaviour {
                 }
             }
             mapNameStr = GameDataManager.gameData_getMap[mapId].name;
-            GameData_getmap_guai tempGuai = GameDataManager.gameData_getMap[mapId].guai[gIndex];
+            GameData_getMap_guai tempGuai = GameDataManager.gameData_getMap[mapId].guai[gIndex];
 
             mapName.text = mapNameStr;
 
@@ -772,7 +772,7 @@ public class Panel_ui_2_Battle : MonoBehaviour {
                 }
             }
             mapNameStr = GameDataManager.gameData_getMap[mapId].name;
-            GameData_getmap_guai tempGuai = GameDataManager.gameData_getMap[mapId].guai[gIndex];
+            GameData_getMap_guai tempGuai = GameDataManager.gameData_getMap[mapId].guai[gIndex];
             
             mapName.text = mapNameStr;
 

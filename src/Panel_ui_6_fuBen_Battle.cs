@@ -219,7 +219,7 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 					string str_me_name=GameDataManager.GetUserAccount();
 					string str_enemy_name = GameDataManager.gameData_fuben.guai [currentEnemyIndex].init_guai_name;
 					string jineng_name = GameDataManager.gameData_fuben.zhandou [round_current].jineng_name;
-					int jineng_index = GameDataManager.gameData_fuben.zhandou [round_current].jineng_index;
+					int jineng_index = GameTextManager.skillIndex [jineng_name];
 					int shanghai = GameDataManager.gameData_fuben.zhandou [round_current].shanghai;
 
 
