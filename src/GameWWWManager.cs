@@ -1619,6 +1619,9 @@ public class GameWWWManager : MonoBehaviour {
 
 		
 		
+		if(GamePlay_Panel.currentIndex == -99){
+			uiRoot.transform.Find("GamePlay_Panel").GetComponent<GamePlay_Panel>().ShowGear();
+		}
 		if(uiRoot.transform.Find("Panel_ui_4_gear(Clone)") != null){
 			uiRoot.transform.Find("Panel_ui_4_gear(Clone)").GetComponent<Panel_ui_4_gear>().RefreshRoleStatus();
 			uiRoot.transform.Find("Panel_ui_4_gear(Clone)").GetComponent<Panel_ui_4_gear>().SetInfo();
@@ -1631,14 +1634,13 @@ public class GameWWWManager : MonoBehaviour {
 				uiRoot.transform.Find("GamePlay_Panel").GetComponent<GamePlay_Panel>().ShowTiejiangpuInfo();
 			}else if(GamePlay_Panel.currentIndex == -2){
 				uiRoot.transform.Find("GamePlay_Panel").GetComponent<GamePlay_Panel>().ShowTiejiangpuInfo();
+			}else{
+				uiRoot.transform.Find("Panel_ui_1_tiejiangpu(Clone)").GetComponent<Panel_ui_1_tiejiangpu>().RefreshRoleStatus();
 			}
 		}else if(uiRoot.transform.Find("Panel_ui_10_reward(Clone)") != null){
 
 		}else if(uiRoot.transform.Find("Panel_ui_2_Battle(Clone)") != null){
 			uiRoot.transform.Find("Panel_ui_2_Battle(Clone)").GetComponent<Panel_ui_2_Battle>().RefreshRoleStatus();
-			if(GamePlay_Panel.currentIndex == -99){
-				uiRoot.transform.Find("GamePlay_Panel").GetComponent<GamePlay_Panel>().ShowGear();
-			}
 		}else if(uiRoot.transform.Find("Panel_ui_6_fuBen_Battle(Clone)") != null){
 			uiRoot.transform.Find("Panel_ui_6_fuBen_Battle(Clone)").GetComponent<Panel_ui_6_fuBen_Battle>().RefreshExpBar();
 		}else if(uiRoot.transform.Find("Panel_ui_3_package(Clone)") != null){
@@ -1670,6 +1672,9 @@ public class GameWWWManager : MonoBehaviour {
 				if(uiRoot.transform.Find("Panel_ui_4_gear(Clone)") != null){
 					uiRoot.transform.Find("Panel_ui_4_gear(Clone)").GetComponent<Panel_ui_4_gear>().Res_chongchi(true);
 				}
+				if(uiRoot.transform.Find("Panel_ui_1_tiejiangpu(Clone)") != null){
+					uiRoot.transform.Find("Panel_ui_1_tiejiangpu(Clone)").GetComponent<Panel_ui_1_tiejiangpu>().Res_chongchi(true);
+				}
 				Order_getrolestatus(GameDataManager.GetUserId());
 			}else if(success == 0){
 				if(uiRoot.transform.Find("Panel_ui_8_shop(Clone)") != null){
@@ -1680,6 +1685,9 @@ public class GameWWWManager : MonoBehaviour {
 				}
 				if(uiRoot.transform.Find("Panel_ui_4_gear(Clone)") != null){
 					uiRoot.transform.Find("Panel_ui_4_gear(Clone)").GetComponent<Panel_ui_4_gear>().Res_chongchi(false);
+				}
+				if(uiRoot.transform.Find("Panel_ui_1_tiejiangpu(Clone)") != null){
+					uiRoot.transform.Find("Panel_ui_1_tiejiangpu(Clone)").GetComponent<Panel_ui_1_tiejiangpu>().Res_chongchi(false);
 				}
 			}
 			
@@ -2055,7 +2063,7 @@ public class GameWWWManager : MonoBehaviour {
 				
 				uiRoot.transform.Find("Panel_ui_3_package(Clone)").GetComponent<Panel_ui_3_package>().RefreshInfo_packageElementDetailUI_Zhuangbei_1_duanzao();
 			}else if(success == 0){
-				GameDataManager.gameData_chongzhu.success = success; 
+				GameDataManager.gameData_duanzao.success = success; 
 				GamePlay_Panel.ShowPopInfo(Convert.ToString(dictData["err"]));
 			}
 			
@@ -2100,7 +2108,7 @@ public class GameWWWManager : MonoBehaviour {
 				GamePlay_Panel.ShowPopInfo("强化装备成功");
 				uiRoot.transform.Find("Panel_ui_3_package(Clone)").GetComponent<Panel_ui_3_package>().RefreshInfo_packageElementDetailUI_Zhuangbei_6_qianghua();
 			}else if(success == 0){
-				GameDataManager.gameData_chongzhu.success = success; 
+				GameDataManager.gameData_qianghua.success = success; 
 				GamePlay_Panel.ShowPopInfo(Convert.ToString(dictData["err"]));
 			}
 			
@@ -2123,7 +2131,7 @@ public class GameWWWManager : MonoBehaviour {
 				Order_getzbbag(GameDataManager.GetUserId());
 				uiRoot.transform.Find("Panel_ui_3_package(Clone)").GetComponent<Panel_ui_3_package>().RefreshInfo_packageElementDetailUI_Zhuangbei_4_fenjie();
 			}else if(success == 0){
-				GameDataManager.gameData_chongzhu.success = success; 
+				GameDataManager.gameData_fenjie.success = success; 
 				GamePlay_Panel.ShowPopInfo(Convert.ToString(data["err"]));
 			}
 			
