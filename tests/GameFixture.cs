@@ -1,0 +1,78 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Starts the stand-in game server and the scene (through the player's own builder) once for all
+/// tests; the tests run one at a time, as the engine is static.
+/// </summary>
+public sealed class GameFixture : IDisposable
+{
+    readonly Process server;
+    public static int accounts;
+
+    public GameFixture()
+    {
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.csproj"))) root = Path.GetDirectoryName(root);
+        server = Process.Start(new ProcessStartInfo("node", Path.Combine(root, "stubs/game-server/server.js")) { RedirectStandardOutput = true });
+        server.OutputDataReceived += (s, e) => { };
+        server.BeginOutputReadLine();
+        using (HttpClient http = new HttpClient())
+        {
+            for (int i = 0; ; i++)
+            {
+                try { http.GetStringAsync("http://localhost:3001/").Wait(); break; }
+                catch (Exception) when (i < 100) { Thread.Sleep(100); }
+            }
+        }
+        PlayerPrefs.Folder = Directory.CreateTempSubdirectory("game-prefs").FullName;
+        GameWWWManager.serverHost = "localhost";
+        GameScene.Register();
+        Restart();
+    }
+
+    /// <summary>Builds the game anew, as a start of the player does.</summary>
+    public static void Restart()
+    {
+        EngineHost.LoadScene("Game");
+        Until(() => GameDataManager.gameData_serverName != null && GameDataManager.gameData_serverName.Count > 0);
+    }
+
+    public static void Until(Func<bool> condition, double seconds = 10)
+    {
+        Assert.True(EngineHost.RunUntil(condition, seconds), "timed out");
+    }
+
+    public static bool Active(string path)
+    {
+        try { return GameScene.At(path) != null; } catch (ArgumentException) { return false; }
+    }
+
+    public static string Label(string path) => GameScene.At(path).GetComponent<UILabel>().text;
+
+    /// <summary>Registers a new account through the login screen and enters the game.</summary>
+    public static string Register()
+    {
+        if (Active("UI Root/GamePlay_Panel")) Restart();
+        string account = "t" + Environment.ProcessId + "_" + (++accounts);
+        GameScene.Type("UI Root/GameMenu_Panel/account_Input", account);
+        GameScene.Type("UI Root/GameMenu_Panel/password_Input", "pw");
+        GameScene.Click("UI Root/GameMenu_Panel/btn_Register");
+        GameScene.Click("UI Root/GameMenu_Panel/btn_server_1");
+        Until(() => Active("UI Root/Panel_ui_2_Battle(Clone)") && GameDataManager.gameData_getrolestatus.name == account);
+        return account;
+    }
+
+    public void Dispose()
+    {
+        if (!server.HasExited) server.Kill(true);
+    }
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture> { }
