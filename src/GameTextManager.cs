@@ -28,12 +28,6 @@ public static class GameTextManager {
     public static List<long> vipLevel;
     public static List<string> vipReward;
 
-    // 第一次用到时就建好所有表
-    static GameTextManager()
-    {
-        Set_AllData();
-    }
-
     public static void Set_AllData()
     {
         Set_gearRateName();
