@@ -29,10 +29,15 @@ public static class GameScene
         { "ChooseMapMonster_Panel", "Panel_ui_2_Battle_chooseMapMonster" }, { "scroll_prefab_zhuangbei", "Panel_ui_3_zhuangbeiElement" },
     };
 
-    // The bag's rows find it three parents up, one level deeper than the other lists' rows.
+    // The bag's rows find it three parents up, one level deeper than the other lists' rows. The
+    // smithy's, market's and shop's rows sit in the scroll view itself (its UIPanel is read by the
+    // rows and by the screen's scrollViewUI, which hides them while a detail shows).
     static readonly Dictionary<string, string> placedFields = new Dictionary<string, string>
     {
         { "Panel_ui_3_package.scroll_prefab_parent", "Scroll View/scroll_prefab_parent" },
+        { "Panel_ui_1_tiejiangpu.scroll_prefab_parent", "Scroll View" }, { "Panel_ui_1_tiejiangpu.scrollViewUI", "Scroll View" },
+        { "Panel_ui_7_auction.scroll_prefab_parent", "Scroll View" }, { "Panel_ui_7_auction.scrollViewUI", "Scroll View" },
+        { "Panel_ui_8_shop.scroll_prefab_parent", "Scroll View" }, { "Panel_ui_8_shop.scrollViewUI", "Scroll View" },
     };
 
     // Array lengths the code implies (the methods or data that index them).
@@ -115,6 +120,7 @@ public static class GameScene
         Component c = go.AddComponent(type);
         if (type.GetField("scroll_prefab") != null)
         {
+            Child(go, "Scroll View").AddComponent<UIPanel>();
             Child(go, "Scroll View/FirstElementPosition");
             Child(go, "Scroll View/ScrollViewCollider_sprite").AddComponent<BoxCollider>().size = new Vector3(100, 300, 1);
         }
