@@ -29,15 +29,12 @@ public static class GameScene
         { "ChooseMapMonster_Panel", "Panel_ui_2_Battle_chooseMapMonster" }, { "scroll_prefab_zhuangbei", "Panel_ui_3_zhuangbeiElement" },
     };
 
-    // The bag's rows find it three parents up, one level deeper than the other lists' rows. The
-    // smithy's, market's and shop's rows sit in the scroll view itself (its UIPanel is read by the
-    // rows and by the screen's scrollViewUI, which hides them while a detail shows).
+    // A list's rows sit in its "Scroll View" (its UIPanel is read by the rows and by the screen's
+    // scrollViewUI); the bag's rows find it three parents up, one level deeper.
     static readonly Dictionary<string, string> placedFields = new Dictionary<string, string>
     {
         { "Panel_ui_3_package.scroll_prefab_parent", "Scroll View/scroll_prefab_parent" },
-        { "Panel_ui_1_tiejiangpu.scroll_prefab_parent", "Scroll View" }, { "Panel_ui_1_tiejiangpu.scrollViewUI", "Scroll View" },
-        { "Panel_ui_7_auction.scroll_prefab_parent", "Scroll View" }, { "Panel_ui_7_auction.scrollViewUI", "Scroll View" },
-        { "Panel_ui_8_shop.scroll_prefab_parent", "Scroll View" }, { "Panel_ui_8_shop.scrollViewUI", "Scroll View" },
+        { "scroll_prefab_parent", "Scroll View" }, { "scrollViewUI", "Scroll View" },
     };
 
     // Array lengths the code implies (the methods or data that index them).
@@ -193,7 +190,7 @@ public static class GameScene
 
     static object Make(Component script, string name, Type type)
     {
-        GameObject go = Child(script.gameObject, placedFields.GetValueOrDefault(script.GetType().Name + "." + name, name));
+        GameObject go = Child(script.gameObject, placedFields.GetValueOrDefault(script.GetType().Name + "." + name) ?? placedFields.GetValueOrDefault(name, name));
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
         return go.GetComponent(type) ?? go.AddComponent(type);
