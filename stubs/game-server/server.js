@@ -29,7 +29,7 @@ const STAT_NAMES = { wuli: '武力', minjie: '敏捷', dingli: '定力', tizhi: 
   qixue: '气血', fangyu: '防御', shanbi: '闪避', baoji: '暴击', jianren: '坚韧', fali: '法力' };
 const PRIMARY = ['wuli', 'minjie', 'dingli', 'tizhi'];
 const DERIVED = ['gongji', 'mingzhong', 'qixue', 'fangyu', 'shanbi', 'baoji', 'jianren', 'fali'];
-const VIP = [0, 10, 50, 100, 200, 500, 1000, 2000, 5000, 10000, 20000, 50000];
+const VIP = [0, 10, 100, 300, 500, 1000, 2000, 5000, 10000, 20000, 50000]; // as the client's GameTextManager.vipLevel
 const expNeed = lv => 100 * lv;
 
 // Items (daoju). kind decides what useitem does; gems go into gear sockets via xiangqian.
