@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public static class GameScene
 {
-    // The 16 screens of GamePlay_Panel.panel_ui, in its order; each prefab's name + "(Clone)" is
+    // The 17 screens of GamePlay_Panel.panel_ui, in its order; each prefab's name + "(Clone)" is
     // the name GamePlay_Panel.uiPanelName and GameWWWManager look up.
     static readonly Type[] screens =
     {
@@ -18,6 +18,7 @@ public static class GameScene
         typeof(Panel_ui_5_skill), typeof(Panel_ui_6_fuBen), typeof(Panel_ui_7_auction), typeof(Panel_ui_8_shop),
         typeof(Panel_ui_9_leaderboard), typeof(Panel_ui_10_reward), typeof(Panel_ui_11_PVP), typeof(Panel_ui_12_chouJiang),
         typeof(Panel_ui_13_kuangDig), typeof(Panel_ui_14_kuangBattle), typeof(Panel_ui_15_mail), typeof(Panel_ui_16_zongmen),
+        typeof(Panel_ui_1_mainMenu),
     };
 
     // Prefab fields and the prefab each one holds.
@@ -30,9 +31,11 @@ public static class GameScene
     };
 
     // The bag's rows find it three parents up, one level deeper than the other lists' rows.
+    // The log-out confirm holds its yes/no buttons.
     static readonly Dictionary<string, string> placedFields = new Dictionary<string, string>
     {
         { "Panel_ui_3_package.scroll_prefab_parent", "Scroll View/scroll_prefab_parent" },
+        { "Panel_ui_1_mainMenu.btn_logout_yes", "obj_logout/btn_logout_yes" }, { "Panel_ui_1_mainMenu.btn_logout_no", "obj_logout/btn_logout_no" },
     };
 
     // Array lengths the code implies (the methods or data that index them).
@@ -68,6 +71,7 @@ public static class GameScene
             Prefab(name, GameType(name));
         Prefab("Panel_ui_popInfoNum", typeof(Panel_ui_popInfo)).AddComponent<TweenPosition>();
         foreach (Type t in screens) Prefab(t.Name, t);
+        prefabs["Panel_ui_1_mainMenu"].GetComponent<Panel_ui_1_mainMenu>().obj_logout.SetActive(false);
 
         GameObject managers = new GameObject("GameAntiCheatManager");
         Wire(managers.AddComponent<GameAntiCheatManager>());

@@ -51,15 +51,16 @@ public class GamePlay_Panel : MonoBehaviour
 
     public UIButton btn_11_chouJiang;
     public UIButton btn_12_zongmen;
+    public UIButton btn_13_mainMenu;
 
     // Use this for initialization
     void Start()
     {
         uiRoot = GameObject.Find("UI Root");
 
-        // There are 16 slots, indices 0 to 15. Every index a Show or Click method assigns to
+        // There are 17 slots, indices 0 to 16. Every index a Show or Click method assigns to
         // currentIndex must stay below this length.
-        uiPanelName = new string[16];
+        uiPanelName = new string[17];
         uiPanelName[0] = "Panel_ui_2_Battle(Clone)";
         uiPanelName[1] = "Panel_ui_1_tiejiangpu(Clone)";
         uiPanelName[2] = "Panel_ui_3_package(Clone)";
@@ -76,6 +77,7 @@ public class GamePlay_Panel : MonoBehaviour
         uiPanelName[13] = "Panel_ui_14_kuangBattle(Clone)";
         uiPanelName[14] = "Panel_ui_15_mail(Clone)";
         uiPanelName[15] = "Panel_ui_16_zongmen(Clone)";
+        uiPanelName[16] = "Panel_ui_1_mainMenu(Clone)";
 
         // This starts ten coroutines at 0, 0.5, 1.0 ... 4.5 seconds. Each one only waits and then
         // ends.
@@ -112,6 +114,8 @@ public class GamePlay_Panel : MonoBehaviour
         // rather than the button's number 12.
         eventD = new EventDelegate(this, "ClickBtn_15_zongmen");
         btn_12_zongmen.onClick.Add(eventD);
+        eventD = new EventDelegate(this, "ShowMainMenu");
+        btn_13_mainMenu.onClick.Add(eventD);
 
         // -1 is never a real tab, so the check in ClickBtn_1_battle passes and the battle screen
         // is built on the first call.
@@ -712,6 +716,31 @@ public class GamePlay_Panel : MonoBehaviour
             nowui.transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
             nowui.transform.localPosition = new Vector3(380, -50f, 0);
             nowui.GetComponent<Panel_ui_16_zongmen>().SetInfo();
+
+            //不显示战斗信息
+            Panel_ui_2_Battle.isShowBattleNews = false;
+            Panel_ui_11_PVP.isShowBattleNews = false;
+            Buluo_News_Label.ClearText();
+            gameInfoPanel.SetActive(false);
+        }
+    }
+
+    public void ShowMainMenu()
+    {
+        if (currentIndex != 16)
+        {
+            currentIndex = 16;
+            SetPanelActive(currentIndex);
+
+            Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
+            if (temp != null) Destroy(temp.gameObject);
+
+            GameObject nowui = UIRootManager.InstantiateUI(panel_ui[currentIndex], transform.parent.gameObject, transform.localPosition);
+            nowui.SetActive(true);
+            nowui.transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
+            nowui.transform.localPosition = new Vector3(380, -50f, 0);
+            nowui.GetComponent<Panel_ui_1_mainMenu>().SetInfo();
+            GameWWWManager.Order_getrolestatus(GameDataManager.GetUserId());
 
             //不显示战斗信息
             Panel_ui_2_Battle.isShowBattleNews = false;

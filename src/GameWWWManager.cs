@@ -1639,6 +1639,8 @@ public class GameWWWManager : MonoBehaviour {
 			}
 		}else if(uiRoot.transform.Find("Panel_ui_10_reward(Clone)") != null){
 
+		}else if(uiRoot.transform.Find("Panel_ui_1_mainMenu(Clone)") != null){
+			uiRoot.transform.Find("Panel_ui_1_mainMenu(Clone)").GetComponent<Panel_ui_1_mainMenu>().RefreshRoleStatus();
 		}else if(uiRoot.transform.Find("Panel_ui_2_Battle(Clone)") != null){
 			uiRoot.transform.Find("Panel_ui_2_Battle(Clone)").GetComponent<Panel_ui_2_Battle>().RefreshRoleStatus();
 		}else if(uiRoot.transform.Find("Panel_ui_6_fuBen_Battle(Clone)") != null){

@@ -112,5 +112,6 @@ public class Panel_ui_1_mainMenu : MonoBehaviour {
 
     public void RefreshRoleStatus () 
     {
+        SetInfo ();
     }
 }
