@@ -114,7 +114,7 @@ public class GamePlay_Panel : MonoBehaviour
         // rather than the button's number 12.
         eventD = new EventDelegate(this, "ClickBtn_15_zongmen");
         btn_12_zongmen.onClick.Add(eventD);
-        eventD = new EventDelegate(this, "ShowMainMenu");
+        eventD = new EventDelegate(this, "ClickBtn_13_mainMenu");
         btn_13_mainMenu.onClick.Add(eventD);
 
         // -1 is never a real tab, so the check in ClickBtn_1_battle passes and the battle screen
@@ -723,6 +723,12 @@ public class GamePlay_Panel : MonoBehaviour
             Buluo_News_Label.ClearText();
             gameInfoPanel.SetActive(false);
         }
+    }
+
+    public void ClickBtn_13_mainMenu()
+    {
+        GameSoundManager.playTab();
+        ShowMainMenu();
     }
 
     public void ShowMainMenu()
