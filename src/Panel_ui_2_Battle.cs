@@ -195,6 +195,7 @@ public class Panel_ui_2_Battle : MonoBehaviour {
         if (GameDataManager.gameData_daguai.success && GameDataManager.gameData_daguai.zhandou != null) {
             isInBattle = true;
             isSkipBtnClicked = false;
+            enemy_name = GameDataManager.gameData_daguai.init_guai_name;
             ShowText(GameTextManager.white + GameDataManager.GetUserAccount() + "找到" + GameTextManager.red + enemy_name + GameTextManager.white + "了，准备战斗");
 
             obj_enemy.SetActive(true);
@@ -899,6 +900,11 @@ public class Panel_ui_2_Battle : MonoBehaviour {
             // Searches are spaced timeSearch seconds apart, set to 3 in Start. time_previous is
             // also reset at Start, so the first search comes about 3 s after load.
             if (Mathf.Abs(time_current - time_previous) > timeSearch) {
+                // The search names the saved map and monster (a new screen has no previous fight to name).
+                mapNameStr = GameDataManager.gameData_getMap[GameDataManager.GetMapId_daguai()].name;
+                foreach (GameData_getMap_guai guai in GameDataManager.gameData_getMap[GameDataManager.GetMapId_daguai()].guai) {
+                    if (guai.id == GameDataManager.GetGuaiId_daguai()) enemy_name = guai.name;
+                }
                 ShowText(GameTextManager.white + GameDataManager.GetUserAccount() + "在" + GameTextManager.blue + mapNameStr + GameTextManager.white + "努力寻找" + GameTextManager.blue + enemy_name + GameTextManager.white + "中...");
                 mapName.text = "";
                 obj_enemy.SetActive(false);
