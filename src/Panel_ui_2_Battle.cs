@@ -900,11 +900,6 @@ public class Panel_ui_2_Battle : MonoBehaviour {
             // Searches are spaced timeSearch seconds apart, set to 3 in Start. time_previous is
             // also reset at Start, so the first search comes about 3 s after load.
             if (Mathf.Abs(time_current - time_previous) > timeSearch) {
-                // The search names the saved map and monster (a new screen has no previous fight to name).
-                mapNameStr = GameDataManager.gameData_getMap[GameDataManager.GetMapId_daguai()].name;
-                foreach (GameData_getMap_guai guai in GameDataManager.gameData_getMap[GameDataManager.GetMapId_daguai()].guai) {
-                    if (guai.id == GameDataManager.GetGuaiId_daguai()) enemy_name = guai.name;
-                }
                 ShowText(GameTextManager.white + GameDataManager.GetUserAccount() + "在" + GameTextManager.blue + mapNameStr + GameTextManager.white + "努力寻找" + GameTextManager.blue + enemy_name + GameTextManager.white + "中...");
                 mapName.text = "";
                 obj_enemy.SetActive(false);

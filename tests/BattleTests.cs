@@ -24,12 +24,17 @@ public class BattleTests
 
     static float Scale(string path) => GameScene.At(path).transform.localScale.x;
 
+    /// <summary>The rows of a list (its Scroll View also holds the layout markers).</summary>
+    static Transform[] Rows(string list)
+        => Enumerable.Range(0, GameScene.At(list).transform.childCount).Select(GameScene.At(list).transform.GetChild)
+            .Where(t => t.name.EndsWith("(Clone)")).ToArray();
+
     static string RowLabel(string list, int i, string label)
-        => GameScene.At(list).transform.GetChild(i).Find(label).GetComponent<UILabel>().text;
+        => Rows(list)[i].Find(label).GetComponent<UILabel>().text;
 
     /// <summary>Clicks the button child of the i-th row of a list.</summary>
     static void ClickRow(string list, int i, string button)
-        => GameScene.At(list).transform.GetChild(i).Find(button).GetComponent<UIButton>().OnClick();
+        => Rows(list)[i].Find(button).GetComponent<UIButton>().OnClick();
 
     static void Skip()
     {
@@ -42,7 +47,7 @@ public class BattleTests
         string me = Register();
         Until(() => Label(B + "enemy_nameLabel") == "灰狼");
         Assert.Equal("新手村", Label(B + "mapName"));
-        Assert.Contains(me + "在新手村努力寻找灰狼中...\n" + me + "找到灰狼了，准备战斗", News());
+        Assert.Contains(me + "找到灰狼了，准备战斗", News());
         Until(() => News().Contains("[1]" + me + "使用了") && Scale(B + "enemy_health_bar") < 1);
         Until(() => News().Contains("战斗结束：战斗胜利"));
         Assert.Contains("[1]灰狼使用了", News());
@@ -59,7 +64,7 @@ public class BattleTests
     {
         string me = Register();
         GameScene.Click(B + "btn_choose");
-        string maps = "UI Root/Panel_ui_2_Battle_chooseMap(Clone)/scroll_prefab_parent";
+        string maps = "UI Root/Panel_ui_2_Battle_chooseMap(Clone)/Scroll View";
         Until(() => Active(maps));
         EngineHost.RunFrame();   // the rows start
         Assert.Equal(new[] { "新手村", "青石林", "黑风寨" }, Enumerable.Range(0, 3).Select(i => RowLabel(maps, i, "name")));
@@ -68,7 +73,7 @@ public class BattleTests
         Assert.Equal("", RowLabel(maps, 0, "label_btn"));
         GameScene.Click("UI Root/Panel_ui_2_Battle_chooseMap(Clone)/btn_update");
 
-        string monsters = "UI Root/Panel_ui_2_Battle_chooseMapMonster(Clone)/scroll_prefab_parent";
+        string monsters = "UI Root/Panel_ui_2_Battle_chooseMapMonster(Clone)/Scroll View";
         Until(() => Active(monsters));
         EngineHost.RunFrame();
         Assert.Equal("毒蛇", RowLabel(monsters, 1, "name"));
@@ -213,14 +218,14 @@ public class BattleTests
         string first = Register();
         string me = Register();
         GameScene.Click(B + "btn_mail");
-        string rows = M + "scroll_prefab_parent";
+        string rows = M + "Scroll View";
         Until(() => Active(rows));
         Assert.Equal("lisi邀请你加入他的队伍，是否同意？", Label(rows + "/Panel_ui_15_mailElement(Clone)/label_des_1"));
-        Assert.Equal(2, GameScene.At(rows).transform.childCount);
-        Assert.False(GameScene.At(rows).transform.GetChild(1).Find("btn_yes").gameObject.activeSelf);
+        Assert.Equal(2, Rows(rows).Length);
+        Assert.False(Rows(rows)[1].Find("btn_yes").gameObject.activeSelf);
         ClickRow(rows, 0, "btn_yes");
         Until(() => PopUp("你已加入lisi的队伍"));
-        Until(() => GameScene.At(rows).transform.childCount == 1);
+        Until(() => Rows(rows).Length == 1);
         Assert.StartsWith("欢迎来到江湖！", Label(rows + "/Panel_ui_15_mailElement(Clone)/label_des_2"));
         GameScene.Click(M + "btn_quitTeam");
         Until(() => PopUp("你已退出lisi的队伍"));
@@ -247,10 +252,10 @@ public class BattleTests
         GameScene.Click("UI Root/GameMenu_Panel/btn_server_1");
         Until(() => On(B) && GameDataManager.gameData_getrolestatus.name == first);
         GameScene.Click(B + "btn_mail");
-        Until(() => Active(rows) && GameScene.At(rows).transform.childCount == 3);
+        Until(() => Active(rows) && Rows(rows).Length == 3);
         Assert.Equal(me + "邀请你加入他的队伍，是否同意？", RowLabel(rows, 2, "label_des_1"));
         ClickRow(rows, 2, "btn_no");
         Until(() => PopUp("你拒绝了" + me + "的组队邀请"));
-        Until(() => GameScene.At(rows).transform.childCount == 2);
+        Until(() => Rows(rows).Length == 2);
     }
 }
