@@ -220,8 +220,8 @@ public static class GameScene
         throw new ArgumentException("no active object at " + path);
     }
 
-    /// <summary>An NGUI click on the UIButton at path.</summary>
-    public static void Click(string path) => At(path).GetComponent<UIButton>().OnClick();
+    /// <summary>An NGUI click on the UIButton at path, within a frame as in Unity (its destroys end that frame).</summary>
+    public static void Click(string path) => InFrame(At(path).GetComponent<UIButton>().OnClick);
 
     public static bool IsInput(string path)
     {
@@ -229,7 +229,17 @@ public static class GameScene
     }
 
     /// <summary>Sets the value of the UIInput at path, which runs its onChange.</summary>
-    public static void Type(string path, string text) => At(path).GetComponent<UIInput>().value = text;
+    public static void Type(string path, string text)
+    {
+        UIInput input = At(path).GetComponent<UIInput>();
+        InFrame(() => input.value = text);
+    }
+
+    static void InFrame(Action action)
+    {
+        EngineHost.Post(action);
+        EngineHost.RunFrame();
+    }
 
     /// <summary>Every active UILabel under path as "path = text", and the active buttons.</summary>
     public static List<string> Show(string path)
