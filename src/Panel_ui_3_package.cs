@@ -12,7 +12,7 @@ public class Panel_ui_3_package : MonoBehaviour {
 	/// <summary>
 	/// Cells per bag page; a cell's item index is slot + totalElmentAmount_beibao * page.
 	/// </summary>
-	public static int totalElmentAmount_beibao = 20;
+	public static int totalElmentAmount_beibao = 3;
 	/// <summary>
 	/// True while a gear detail is open: GameWWWManager then leaves the gear list alone on
 	/// "getzbbagRes" (the detail reads the new data by zbbagid); the list is redrawn when it closes.
@@ -38,7 +38,7 @@ public class Panel_ui_3_package : MonoBehaviour {
 	public UIButton btn_close, btn_daoju, btn_prePage, btn_nextPage;
 	public UIButton[] btn_zhuangbei;  //length 6: one per gear slot, ClickBtn_zhuangbei_1..6
 	public UILabel label_title, label_page;
-	public UILabel label_result;      //last action's result, e.g. 分解获得N铜币
+	public UILabel label_result;      //last action's result, e.g. 分解获得N金币
 
 	//======道具详情=====
 	public GameObject packageElementDetailUI_daoju;
@@ -644,7 +644,7 @@ public class Panel_ui_3_package : MonoBehaviour {
 	/// </summary>
 	public void RefreshInfo_packageElementDetailUI_Zhuangbei_3_fumo(int type) {
 		if (type == 0) {
-			RefreshZhuangbeiResult(GameDataManager.gameData_coinfumo.zhuangbei, "铜币附魔成功");
+			RefreshZhuangbeiResult(GameDataManager.gameData_coinfumo.zhuangbei, "金币附魔成功");
 		} else {
 			RefreshZhuangbeiResult(GameDataManager.gameData_diamondfumo.zhuangbei, "元宝附魔成功");
 		}
@@ -655,7 +655,7 @@ public class Panel_ui_3_package : MonoBehaviour {
 	/// redraws the list.
 	/// </summary>
 	public void RefreshInfo_packageElementDetailUI_Zhuangbei_4_fenjie() {
-		label_result.text = "分解获得" + GameDataManager.gameData_fenjie.coinsEarn + "铜币";
+		label_result.text = "分解获得" + GameDataManager.gameData_fenjie.coinsEarn + "金币";
 		List<GameData_zbbag> list = GetZhuangbeiList(mTable);
 		if (list != null) list.RemoveAll(zb => zb.zbbagid == GameDataManager.gameData_fenjie.zbbagid);
 		if (mPage == 1) HidePackageElementDetail_Zhuangbei();
