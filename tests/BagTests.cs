@@ -27,16 +27,12 @@ public class BagTests
         Until(() => Active(Bag + "label_page") && Rows().Length > 0);
     }
 
-    // The bag's gear table of a slot (1..6). The first table after the item page asks the server;
-    // as clicks come between frames, its reply can reach the screen being replaced, so the table is
-    // clicked again once the list is in (drawn from it without asking).
+    // The bag's gear table of a slot (1..6); the first table after the item page asks the server.
     static void OpenTable(int slot, string title)
     {
         GameDataManager.gameData_getzbbagTotal = null;
         Click(Bag + "btn_zhuangbei_" + slot);
-        Until(() => GameDataManager.gameData_getzbbagTotal != null);
-        Click(Bag + "btn_zhuangbei_" + slot);
-        Until(() => Label(Bag + "label_title") == "装备-" + title);
+        Until(() => GameDataManager.gameData_getzbbagTotal != null && Label(Bag + "label_title") == "装备-" + title);
     }
 
     static void OpenDetail(int slot, string title)
