@@ -29,10 +29,13 @@ public static class GameScene
         { "ChooseMapMonster_Panel", "Panel_ui_2_Battle_chooseMapMonster" }, { "scroll_prefab_zhuangbei", "Panel_ui_3_zhuangbeiElement" },
     };
 
-    // The bag's rows find it three parents up, one level deeper than the other lists' rows.
+    // The bag's rows find it three parents up, one level deeper than the other lists' rows. The
+    // skill and mission screens restore the scroll position saved from the rows' parent (a
+    // UIPanel, see Make) into scrollViewUI: the same scroll view.
     static readonly Dictionary<string, string> placedFields = new Dictionary<string, string>
     {
         { "Panel_ui_3_package.scroll_prefab_parent", "Scroll View/scroll_prefab_parent" },
+        { "Panel_ui_5_skill.scrollViewUI", "scroll_prefab_parent" }, { "Panel_ui_10_reward.scrollViewUI", "scroll_prefab_parent" },
     };
 
     // Array lengths the code implies (the methods or data that index them).
@@ -188,6 +191,7 @@ public static class GameScene
     static object Make(Component script, string name, Type type)
     {
         GameObject go = Child(script.gameObject, placedFields.GetValueOrDefault(script.GetType().Name + "." + name, name));
+        if (name == "scroll_prefab_parent" && go.GetComponent<UIPanel>() == null) go.AddComponent<UIPanel>();   // the scroll view
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
         return go.GetComponent(type) ?? go.AddComponent(type);

@@ -58,14 +58,15 @@ public class GamePlay_Panel : MonoBehaviour
         uiRoot = GameObject.Find("UI Root");
 
         // There are 16 slots, indices 0 to 15. Every index a Show or Click method assigns to
-        // currentIndex must stay below this length.
-        uiPanelName = new string[16];
+        // currentIndex must stay below 16; slot 16 only names the dungeon fight, opened from the
+        // dungeon screen, so that a tab switch removes it too.
+        uiPanelName = new string[17];
         uiPanelName[0] = "Panel_ui_2_Battle(Clone)";
         uiPanelName[1] = "Panel_ui_1_tiejiangpu(Clone)";
         uiPanelName[2] = "Panel_ui_3_package(Clone)";
         uiPanelName[3] = "Panel_ui_4_gear(Clone)";
         uiPanelName[4] = "Panel_ui_5_skill(Clone)";
-        uiPanelName[5] = "Panel_ui_6_shiLian(Clone)";
+        uiPanelName[5] = "Panel_ui_6_fuBen(Clone)";
         uiPanelName[6] = "Panel_ui_7_auction(Clone)";
         uiPanelName[7] = "Panel_ui_8_shop(Clone)";
         uiPanelName[8] = "Panel_ui_9_leaderboard(Clone)";
@@ -76,6 +77,7 @@ public class GamePlay_Panel : MonoBehaviour
         uiPanelName[13] = "Panel_ui_14_kuangBattle(Clone)";
         uiPanelName[14] = "Panel_ui_15_mail(Clone)";
         uiPanelName[15] = "Panel_ui_16_zongmen(Clone)";
+        uiPanelName[16] = "Panel_ui_6_fuBen_Battle(Clone)";
 
         // This starts ten coroutines at 0, 0.5, 1.0 ... 4.5 seconds. Each one only waits and then
         // ends.

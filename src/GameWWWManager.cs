@@ -954,7 +954,8 @@ public class GameWWWManager : MonoBehaviour {
 			if(!success){
 				GameDataManager.gameData_fuben = new GameData_fuben();
 				GameDataManager.gameData_fuben.success = false;
-				uiRoot.transform.Find("Panel_ui_6_fuBen(Clone)").GetComponent<Panel_ui_6_fuBen>().RefreshFuben(false);
+				if(uiRoot.transform.Find("Panel_ui_6_fuBen(Clone)") != null)
+					uiRoot.transform.Find("Panel_ui_6_fuBen(Clone)").GetComponent<Panel_ui_6_fuBen>().RefreshFuben(false);
 			}else if(success){
 				Panel_ui_2_Battle.isInBattle = true;
 				
@@ -3118,11 +3119,11 @@ public class GameWWWManager : MonoBehaviour {
 			}
 			
 			
+			GameDataManager.gameData_zongmen_me.name = "";
+			GameDataManager.gameData_zongmen_me.buff = "";
+			GameDataManager.gameData_zongmen_me.creator = "";
 			if(data["myzongmen"] != null){
 				Dictionary<string, object> zongmenData = data["myzongmen"] as Dictionary<string, object>;
-				GameDataManager.gameData_zongmen_me.name = "";
-				GameDataManager.gameData_zongmen_me.buff = "";
-				GameDataManager.gameData_zongmen_me.creator = "";
 				if(zongmenData.ContainsKey("name")){
 					GameDataManager.gameData_zongmen_me.name = Convert.ToString(zongmenData["name"]);
 				}

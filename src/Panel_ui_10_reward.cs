@@ -72,7 +72,6 @@ public class Panel_ui_10_reward : MonoBehaviour {
 
     public void SetInfo ()
     {
-        Buluo_RewardNews_Label.AddText ("抽奖成功！获取到了装备");
         SetScrollViewElements ();
     }
 

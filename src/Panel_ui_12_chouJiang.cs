@@ -193,9 +193,9 @@ public class Panel_ui_12_chouJiang : MonoBehaviour {
     public void OnInputVauleChanged()
     {
         GameSoundManager.playClick();
-        // int.Parse throws on empty or non-numeric input, and a typed amount bypasses the add and
-        // minus limits; the range and balance checks in ClickBtn_chouzb still apply.
-        priceNum = int.Parse(priceInput.value);
+        // Empty or non-numeric input gives 0, and a typed amount bypasses the add and minus
+        // limits; the range and balance checks in ClickBtn_chouzb still apply.
+        int.TryParse(priceInput.value, out priceNum);
         label_priceNum.text = priceNum.ToString();
     }
 }

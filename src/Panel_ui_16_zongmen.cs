@@ -195,6 +195,7 @@ public class Panel_ui_16_zongmen : MonoBehaviour {
 
         obj_panel_createGroup.gameObject.SetActive(true);
         scroll_prefab_parent.gameObject.SetActive(false);
+        label_createGroup_currentYuanbao.text = GameDataManager.gameData_getrolestatus.diamond + "元宝";
     }
 
     private void ClickBtn_quitGroup()

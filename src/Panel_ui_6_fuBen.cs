@@ -28,6 +28,7 @@ public class Panel_ui_6_fuBen : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        currentFubenIndex = 1;
         SetScrollViewElements();
 
         EventDelegate onEventDelegate = new EventDelegate(this, "ClickBtn_update");
@@ -39,7 +40,6 @@ public class Panel_ui_6_fuBen : MonoBehaviour
 
 
 
-        currentFubenIndex = 1;
     }
 
     void OnEnable()
@@ -109,14 +109,15 @@ public class Panel_ui_6_fuBen : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Called with the server's answer: either way this panel is destroyed, and on success the
-    /// battle view is created in its place under the same parent.
+    /// Called with the server's answer: either way this panel is destroyed; a refused run goes
+    /// back to the battle screen as the close button does, and on success the battle view is
+    /// created in its place under the same parent.
     /// </summary>
     public void RefreshFuben(bool isShowFuben)
     {
         if (!isShowFuben)
         {
-            Destroy(this.gameObject);
+            ClickBtn_close();
         }
         else
         {

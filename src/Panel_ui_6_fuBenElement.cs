@@ -27,9 +27,7 @@ public class Panel_ui_6_fuBenElement : MonoBehaviour {
         name.text = GameDataManager.gameData_getFuben[i].name;
         // Assumes the row sits two levels below the Panel_ui_6_fuBen object.
         mapScript = (Panel_ui_6_fuBen)transform.parent.parent.GetComponent<Panel_ui_6_fuBen>();
-		// The selection mark compares the list position, while RefreshUI compares the stored
-		// dungeon id.
-		if (Panel_ui_6_fuBen.currentFubenIndex == i) {
+		if (Panel_ui_6_fuBen.currentFubenIndex == mIndex) {
 			label_btn.text="选";
 		}else{
 			label_btn.text="";

@@ -393,9 +393,7 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 	public void ClickBtn_playerDetail_weapon_1()
 	{
 		GameSoundManager.playBtn();
-		// The gear buttons check the slot in gameData_rankpk whatever mType is, while
-		// ShowWeaponDetail reads the list chosen by mType.
-		if (!string.IsNullOrEmpty (GameDataManager.gameData_rankpk.player[mIndex].zb[0].name)) 
+		if (!string.IsNullOrEmpty ((mType == 0 ? GameDataManager.gameData_rankpk : GameDataManager.gameData_ranklv).player[mIndex].zb[0].name)) 
 		{
 			obj_gearDetail .SetActive (true);
 			ShowWeaponDetail (0);
@@ -406,7 +404,7 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 	public void ClickBtn_playerDetail_weapon_2()
 	{
 		GameSoundManager.playBtn();
-		if (!string.IsNullOrEmpty (GameDataManager.gameData_rankpk.player[mIndex].zb[1].name)) 
+		if (!string.IsNullOrEmpty ((mType == 0 ? GameDataManager.gameData_rankpk : GameDataManager.gameData_ranklv).player[mIndex].zb[1].name)) 
 		{
 			obj_gearDetail .SetActive (true);
 			ShowWeaponDetail (1);
@@ -417,7 +415,7 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 	public void ClickBtn_playerDetail_weapon_3()
 	{
 		GameSoundManager.playBtn();
-		if (!string.IsNullOrEmpty (GameDataManager.gameData_rankpk.player[mIndex].zb[2].name)) 
+		if (!string.IsNullOrEmpty ((mType == 0 ? GameDataManager.gameData_rankpk : GameDataManager.gameData_ranklv).player[mIndex].zb[2].name)) 
 		{
 			obj_gearDetail .SetActive (true);
 			ShowWeaponDetail (2);
@@ -428,7 +426,7 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 	public void ClickBtn_playerDetail_weapon_4()
 	{
 		GameSoundManager.playBtn();
-		if (!string.IsNullOrEmpty (GameDataManager.gameData_rankpk.player[mIndex].zb[3].name)) 
+		if (!string.IsNullOrEmpty ((mType == 0 ? GameDataManager.gameData_rankpk : GameDataManager.gameData_ranklv).player[mIndex].zb[3].name)) 
 		{
 			obj_gearDetail .SetActive (true);
 			ShowWeaponDetail (3);
@@ -439,7 +437,7 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 	public void ClickBtn_playerDetail_weapon_5()
 	{
 		GameSoundManager.playBtn();
-		if (!string.IsNullOrEmpty (GameDataManager.gameData_rankpk.player[mIndex].zb[4].name)) 
+		if (!string.IsNullOrEmpty ((mType == 0 ? GameDataManager.gameData_rankpk : GameDataManager.gameData_ranklv).player[mIndex].zb[4].name)) 
 		{
 			obj_gearDetail .SetActive (true);
 			ShowWeaponDetail (4);
@@ -450,7 +448,7 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 	public void ClickBtn_playerDetail_weapon_6()
 	{
 		GameSoundManager.playBtn();
-		if (!string.IsNullOrEmpty (GameDataManager.gameData_rankpk.player[mIndex].zb[5].name)) 
+		if (!string.IsNullOrEmpty ((mType == 0 ? GameDataManager.gameData_rankpk : GameDataManager.gameData_ranklv).player[mIndex].zb[5].name)) 
 		{
 			obj_gearDetail .SetActive (true);
 			ShowWeaponDetail (5);

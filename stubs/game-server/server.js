@@ -746,6 +746,9 @@ on('buffzongmen', (d, s, r) => {
     addItem(ls, itemid, -num);
     listings.push({ mID: nextListing++, seller: ls.userid, itemid, num, price });
   }
+  const ww = newRole('wangwu', '123456');   // the highest level, wearing only a belt: tops the level ranking, not the power one
+  Object.assign(ww, { lv: 9, exp: 500, coin: 5000 });
+  ww.equip = { 4: makeGear(7, 0, { owner: ww.userid }) };
   const z = { zID: nextZong++, name: '青云门', cname: 'lisi', buff: '攻击+5%', price: 50 };
   zongmens.set(z.zID, z);
   ls.zongmen = z.zID;
