@@ -231,6 +231,7 @@ public class BattleTests
         Until(() => PopUp("你已退出lisi的队伍"));
         GameScene.Click(M + "btn_quitTeam");
         Until(() => PopUp("你还没有加入任何队伍"));
+        Until(() => !Active("UI Root/PopUI/Panel_ui_serverBlock"));   // the mail list is rebuilt
 
         GameScene.Click(M + "btn_createTeam");
         Assert.True(Active(M + "obj_createTeam"));
