@@ -221,7 +221,9 @@ public static class GameScene
     }
 
     /// <summary>An NGUI click on the UIButton at path, within a frame as in Unity (its destroys end that frame).</summary>
-    public static void Click(string path) => InFrame(At(path).GetComponent<UIButton>().OnClick);
+    public static void Click(string path) => Click(At(path).GetComponent<UIButton>());
+
+    public static void Click(UIButton button) => InFrame(button.OnClick);
 
     public static bool IsInput(string path)
     {

@@ -13,10 +13,9 @@ public class BagTests
     static void Tab(string button) => GameScene.Click("UI Root/GamePlay_Panel/" + button);
     static void Click(string path) => GameScene.Click(path);
 
-    static Transform[] Rows() => GameScene.At(Bag + "Scroll View/scroll_prefab_parent").transform.Cast<Transform>()
-        .Where(t => t.gameObject.activeInHierarchy).ToArray();
-    static string Row(int i, string label) => Rows()[i].Find(label).GetComponent<UILabel>().text;
-    static void ClickRow(int i, string button) => Rows()[i].Find(button).GetComponent<UIButton>().OnClick();
+    static Transform[] Rows() => GameFixture.Rows(Bag + "Scroll View/scroll_prefab_parent").Where(t => t.gameObject.activeInHierarchy).ToArray();
+    static string Row(int i, string label) => Text(Rows()[i], label);
+    static void ClickRow(int i, string button) => ClickIn(Rows()[i], button);
 
     static bool Popped(string text) => GameScene.At("UI Root/PopUI").transform.Cast<Transform>()
         .Any(t => t.name == "Panel_ui_popInfo(Clone)" && t.Find("label_info").GetComponent<UILabel>().text == text);

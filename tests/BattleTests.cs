@@ -18,23 +18,16 @@ public class BattleTests
     /// <summary>The news lines without their NGUI colour codes.</summary>
     static string News() => Regex.Replace(Label("UI Root/Buluo_News_Label"), @"\[[0-9a-f]{6}\]", "");
 
-    static bool PopUp(string text) => GameScene.Show("UI Root/PopUI").Any(l => l.Contains(text));
-
     static bool On(string screen) => Active(screen.TrimEnd('/'));
 
     static float Scale(string path) => GameScene.At(path).transform.localScale.x;
 
-    /// <summary>The rows of a list (its Scroll View also holds the layout markers).</summary>
-    static Transform[] Rows(string list)
-        => Enumerable.Range(0, GameScene.At(list).transform.childCount).Select(GameScene.At(list).transform.GetChild)
-            .Where(t => t.name.EndsWith("(Clone)")).ToArray();
-
     static string RowLabel(string list, int i, string label)
-        => Rows(list)[i].Find(label).GetComponent<UILabel>().text;
+        => Text(Rows(list)[i], label);
 
     /// <summary>Clicks the button child of the i-th row of a list.</summary>
     static void ClickRow(string list, int i, string button)
-        => Rows(list)[i].Find(button).GetComponent<UIButton>().OnClick();
+        => ClickIn(Rows(list)[i], button);
 
     static void Skip()
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using UnityEngine;
@@ -54,6 +55,17 @@ public sealed class GameFixture : IDisposable
     }
 
     public static string Label(string path) => GameScene.At(path).GetComponent<UILabel>().text;
+
+    /// <summary>The rows of a list: the clones in it (a Scroll View also holds layout markers).</summary>
+    public static Transform[] Rows(string list)
+        => GameScene.At(list).transform.Cast<Transform>().Where(t => t.name.EndsWith("(Clone)")).ToArray();
+
+    public static string Text(Transform row, string label) => row.Find(label).GetComponent<UILabel>().text;
+
+    public static void ClickIn(Transform row, string button) => GameScene.Click(row.Find(button).GetComponent<UIButton>());
+
+    /// <summary>Whether a pop-up shows text.</summary>
+    public static bool PopUp(string text) => GameScene.Show("UI Root/PopUI").Any(l => l.Contains(text));
 
     /// <summary>Registers a new account through the login screen and enters the game.</summary>
     public static string Register()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using UnityEngine;
 using Xunit;
@@ -13,20 +14,6 @@ public class ShopTests
     const string Shop = "UI Root/Panel_ui_8_shop(Clone)/";
     const string Gear = "UI Root/Panel_ui_4_gear(Clone)/";
     const string Bag = "UI Root/Panel_ui_3_package(Clone)/";
-
-    /// <summary>The list rows of a screen, in order.</summary>
-    static List<Transform> Rows(string screen, string list = "Scroll View")
-    {
-        Transform parent = GameScene.At(screen + list).transform;
-        List<Transform> rows = new List<Transform>();
-        for (int i = 0; i < parent.childCount; i++)
-            if (parent.GetChild(i).name.EndsWith("Element(Clone)")) rows.Add(parent.GetChild(i));
-        return rows;
-    }
-
-    static string Text(Transform row, string label) => row.Find(label).GetComponent<UILabel>().text;
-
-    static void ClickIn(Transform row, string button) => row.Find(button).GetComponent<UIButton>().OnClick();
 
     static List<Panel_ui_popInfo> PopInfos()
     {
@@ -70,12 +57,12 @@ public class ShopTests
         Register();
         Open("btn_2_info", Smithy, "积分铁匠铺");
         Assert.Equal("拥有积分: 100", Label(Smithy + "label_money"));
-        Assert.Equal(new[] { "50", "120", "200" }, Rows(Smithy).ConvertAll(r => Text(r, "label_price_2")));
+        Assert.Equal(new[] { "50", "120", "200" }, Rows(Smithy + "Scroll View").Select(r => Text(r, "label_price_2")));
 
         GameScene.Click(Smithy + "btn_item_1");
         Until(() => Label(Smithy + "label_title") == "元宝铁匠铺");
         Assert.Equal("拥有元宝: 100", Label(Smithy + "label_money"));
-        Transform sword = Rows(Smithy)[0];
+        Transform sword = Rows(Smithy + "Scroll View")[0];
         Assert.Equal("元宝:", Text(sword, "label_price_1"));
         Assert.EndsWith("玄铁剑", Text(sword, "label_itemName"));
         ClickIn(sword, "btn_icon");
@@ -90,7 +77,7 @@ public class ShopTests
 
         GameScene.Click(Smithy + "btn_item_2");
         Until(() => Label(Smithy + "label_title") == "积分铁匠铺");
-        ClickIn(Rows(Smithy)[0], "btn_buy");
+        ClickIn(Rows(Smithy + "Scroll View")[0], "btn_buy");
         Assert.Equal("50 积分", Label(Smithy + "label_packageElementDetailUI_price"));
         Pops("购买成功", () => GameScene.Click(Smithy + "btn_yes_packageElementDetail"));
         Until(() => Label(Smithy + "label_money") == "拥有积分: 50");
@@ -103,12 +90,12 @@ public class ShopTests
         Register();
         Open("btn_8_shop", Shop, "积分黑市");
         Assert.Equal("拥有积分: 100", Label(Shop + "label_money"));
-        Assert.Equal("积分:", Text(Rows(Shop)[0], "label_price_1"));
+        Assert.Equal("积分:", Text(Rows(Shop + "Scroll View")[0], "label_price_1"));
 
         GameScene.Click(Shop + "btn_item_1");
         Until(() => Label(Shop + "label_title") == "元宝黑市");
         Assert.Equal("拥有元宝: 100", Label(Shop + "label_money"));
-        Transform potion = Rows(Shop)[0];
+        Transform potion = Rows(Shop + "Scroll View")[0];
         Assert.Equal("使用后恢复20点体力", Text(potion, "label_info"));
         Assert.Equal("10", Text(potion, "label_price_2"));
         ClickIn(potion, "btn_buy");
@@ -125,7 +112,7 @@ public class ShopTests
         Until(() => Label(Shop + "label_money") == "拥有元宝: 60");
         Assert.Equal("元宝黑市", Label(Shop + "label_title"));
 
-        ClickIn(Rows(Shop)[0], "btn_buy");
+        ClickIn(Rows(Shop + "Scroll View")[0], "btn_buy");
         GameScene.Type(Shop + "numberInput", "7");
         Assert.Equal("70", Label(Shop + "label_packageElementDetailUI_itemTotalPrice"));
         Pops("元宝不足", () => GameScene.Click(Shop + "btn_yes_packageElementDetail"));
@@ -137,7 +124,7 @@ public class ShopTests
     {
         Register();
         Open("btn_8_shop", Shop, "积分黑市");
-        ClickIn(Rows(Shop)[1], "btn_icon");
+        ClickIn(Rows(Shop + "Scroll View")[1], "btn_icon");
         Assert.Equal("经验丹", Label(Shop + "label_packageElementDetailUI_itemName"));
         Pops("购买成功", () => GameScene.Click(Shop + "btn_yes_packageElementDetail"));
         Until(() => Label(Shop + "label_money") == "拥有积分: 60");
@@ -150,15 +137,15 @@ public class ShopTests
         Register();
         GameScene.Click(Tabs + "btn_3_package");
         Until(() => Active(Bag + "label_title"));
-        ClickIn(Rows(Bag, "Scroll View/scroll_prefab_parent")[0], "btn_item");
+        ClickIn(Rows(Bag + "Scroll View/scroll_prefab_parent")[0], "btn_item");
         GameScene.Type(Bag + "numberInput", "2");
         GameScene.Type(Bag + "priceInput", "6");
         Pops("上架成功", () => GameScene.Click(Bag + "btn_daojuDetail_shangjia"));
 
         Open("btn_7_auction", Market, "总上架");
         Until(() => Label(Market + "label_money") == "拥有元宝: 100");
-        List<Transform> rows = Rows(Market);
-        Transform lisis = rows.Find(r => Text(r, "label_price_2") == "40元宝");
+        Transform[] rows = Rows(Market + "Scroll View");
+        Transform lisis = rows.First(r => Text(r, "label_price_2") == "40元宝");
         Assert.Equal("5", Text(lisis, "label_number"));
         Assert.Equal("购买", Text(lisis, "label_buy"));
         Assert.Contains(rows, r => Text(r, "label_price_2") == "12元宝" && Text(r, "label_number") == "2");
@@ -167,22 +154,22 @@ public class ShopTests
         Assert.Equal("40", Label(Market + "label_packageElementDetail_totalPrice"));
         Pops("购买成功", () => GameScene.Click(Market + "btn_yes_packageElementDetail"));
         Until(() => Label(Market + "label_money") == "拥有元宝: 60");
-        Assert.Equal(rows.Count - 1, Rows(Market).Count);
+        Assert.Equal(rows.Length - 1, Rows(Market + "Scroll View").Length);
 
         GameScene.Click(Market + "btn_item_2");
         Until(() => Label(Market + "label_title") == "我的上架");
         Assert.False(Active(Market + "noneItemObj"));
-        Transform mine = Assert.Single(Rows(Market));
+        Transform mine = Assert.Single(Rows(Market + "Scroll View"));
         Assert.Equal("下架", Text(mine, "label_buy"));
         Assert.Equal("12元宝", Text(mine, "label_price_2"));
         Pops("下架成功", () => ClickIn(mine, "btn_buy"));
         Until(() => Active(Market + "noneItemObj"));
         Assert.Equal("我的上架", Label(Market + "label_title"));
-        Assert.Empty(Rows(Market));
+        Assert.Empty(Rows(Market + "Scroll View"));
 
         GameScene.Click(Tabs + "btn_3_package");
         Until(() => Active(Bag + "label_title"));
-        Assert.Equal("10", Text(Rows(Bag, "Scroll View/scroll_prefab_parent")[0], "label_number"));
+        Assert.Equal("10", Text(Rows(Bag + "Scroll View/scroll_prefab_parent")[0], "label_number"));
     }
 
     [Fact]
@@ -191,16 +178,16 @@ public class ShopTests
         Register();
         GameScene.Click(Tabs + "btn_3_package");
         Until(() => Active(Bag + "label_title"));
-        ClickIn(Rows(Bag, "Scroll View/scroll_prefab_parent")[0], "btn_item");
+        ClickIn(Rows(Bag + "Scroll View/scroll_prefab_parent")[0], "btn_item");
         GameScene.Type(Bag + "priceInput", "3");
         Pops("上架成功", () => GameScene.Click(Bag + "btn_daojuDetail_shangjia"));
 
         Open("btn_7_auction", Market, "总上架");
-        Transform mine = Rows(Market).Find(r => Text(r, "label_price_2") == "3元宝");
+        Transform mine = Rows(Market + "Scroll View").First(r => Text(r, "label_price_2") == "3元宝");
         ClickIn(mine, "btn_buy");
         Pops("不能购买自己上架的物品", () => GameScene.Click(Market + "btn_yes_packageElementDetail"));
         Assert.Equal("拥有元宝: 100", Label(Market + "label_money"));
-        Assert.Contains(Rows(Market), r => Text(r, "label_price_2") == "3元宝");
+        Assert.Contains(Rows(Market + "Scroll View"), r => Text(r, "label_price_2") == "3元宝");
     }
 
     [Fact]
@@ -233,7 +220,7 @@ public class ShopTests
             Until(() => Label(Smithy + "label_title") == "元宝铁匠铺");
             Recharge(Smithy, "btn_chongzhi_2", "充值成功");
             Until(() => Label(Smithy + "label_money") == "拥有元宝: 200");
-            ClickIn(Rows(Smithy)[0], "btn_buy");
+            ClickIn(Rows(Smithy + "Scroll View")[0], "btn_buy");
             Pops("购买成功", () => GameScene.Click(Smithy + "btn_yes_packageElementDetail"));
             Until(() => Label(Smithy + "label_money") == "拥有元宝: 0");
             Assert.Equal("元宝铁匠铺", Label(Smithy + "label_title"));

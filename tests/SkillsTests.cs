@@ -13,13 +13,10 @@ public class SkillsTests
     const string Rank = "UI Root/Panel_ui_9_leaderboard(Clone)/", Missions = "UI Root/Panel_ui_10_reward(Clone)/";
     const string Draw = "UI Root/Panel_ui_12_chouJiang(Clone)/", Sect = "UI Root/Panel_ui_16_zongmen(Clone)/";
 
-    // A list's rows in its Scroll View (which also holds the layout markers).
-    static Transform[] Rows(string screen) => GameScene.At(screen + "Scroll View").transform.Cast<Transform>()
-        .Where(t => t.name.EndsWith("(Clone)")).ToArray();
-    static Transform Row(string screen, int i) => Rows(screen)[i];
-    static int RowCount(string screen) => Rows(screen).Length;
-    static string RowLabel(string screen, int i, string label) => Row(screen, i).Find(label).GetComponent<UILabel>().text;
-    static void ClickRow(string screen, int i, string button) => Row(screen, i).Find(button).GetComponent<UIButton>().OnClick();
+    static Transform Row(string screen, int i) => Rows(screen + "Scroll View")[i];
+    static int RowCount(string screen) => Rows(screen + "Scroll View").Length;
+    static string RowLabel(string screen, int i, string label) => Text(Row(screen, i), label);
+    static void ClickRow(string screen, int i, string button) => ClickIn(Row(screen, i), button);
     static bool Popped(string text) => Active(Root + "PopUI") && GameScene.Show(Root + "PopUI").Any(l => l.EndsWith(" = " + text));
     static bool Shown(string screen) => Active(screen.TrimEnd('/'));
 
