@@ -48,11 +48,13 @@ public static class Program
                 case "wait": EngineHost.RunFor(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "click": GameScene.Click(arg); break;
                 case "type":
-                    // PATH may hold spaces ("UI Root"): it ends at the first space after which an input stands.
+                    // PATH may hold spaces ("UI Root"): it ends at the first space after which an input stands;
+                    // PATH alone empties the input.
                     int space = arg.IndexOf(' ');
                     while (space >= 0 && !GameScene.IsInput(arg.Substring(0, space))) space = arg.IndexOf(' ', space + 1);
-                    if (space < 0) throw new ArgumentException("no input in " + arg);
-                    GameScene.Type(arg.Substring(0, space), arg.Substring(space + 1));
+                    if (space < 0 && !GameScene.IsInput(arg)) throw new ArgumentException("no input in " + arg);
+                    if (space < 0) GameScene.Type(arg, "");
+                    else GameScene.Type(arg.Substring(0, space), arg.Substring(space + 1));
                     break;
                 case "show":
                     foreach (string line in GameScene.Show(arg)) Console.WriteLine(line);

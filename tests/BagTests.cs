@@ -81,9 +81,9 @@ public class BagTests
         OpenBag();
         ClickRow(1, "btn_item");
         Assert.True(Active(Bag + "packageElementDetailUI_daoju"));
-        Assert.Equal("经验丹", Label(Bag + "label_daojuDetail_name"));
-        Assert.Equal("使用后获得100点经验", Label(Bag + "label_daojuDetail_des"));
-        Assert.Equal("拥有: 2", Label(Bag + "label_daojuDetail_number"));
+        Assert.Equal("经验丹", Label(Bag + "packageElementDetailUI_daoju/label_daojuDetail_name"));
+        Assert.Equal("使用后获得100点经验", Label(Bag + "packageElementDetailUI_daoju/label_daojuDetail_des"));
+        Assert.Equal("拥有: 2", Label(Bag + "packageElementDetailUI_daoju/label_daojuDetail_number"));
     }
 
     [Fact]
@@ -92,10 +92,10 @@ public class BagTests
         Register();
         OpenBag();
         ClickRow(0, "btn_item");
-        Click(Bag + "btn_daojuDetail_add");
-        Click(Bag + "btn_daojuDetail_add");
-        Assert.Equal("3", Label(Bag + "label_daojuDetail_useNumber"));
-        Click(Bag + "btn_daojuDetail_use");
+        Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_add");
+        Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_add");
+        Assert.Equal("3", Label(Bag + "packageElementDetailUI_daoju/label_daojuDetail_useNumber"));
+        Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_use");
         Until(() => Popped("使用了3个体力药水，恢复体力60点") && Row(0, "label_number") == "2");
     }
 
@@ -105,12 +105,12 @@ public class BagTests
         Register();
         OpenBag();
         ClickRow(2, "btn_item");
-        GameScene.Type(Bag + "numberInput", "2");
-        Click(Bag + "btn_daojuDetail_shangjia");
+        GameScene.Type(Bag + "packageElementDetailUI_daoju/numberInput", "2");
+        Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_shangjia");
         Assert.True(Popped("请输入大于0的上架价格"));
-        GameScene.Type(Bag + "priceInput", "15");
-        Assert.Equal("15 元宝/个", Label(Bag + "label_daojuDetail_price"));
-        Click(Bag + "btn_daojuDetail_shangjia");
+        GameScene.Type(Bag + "packageElementDetailUI_daoju/priceInput", "15");
+        Assert.Equal("15 元宝/个", Label(Bag + "packageElementDetailUI_daoju/label_daojuDetail_price"));
+        Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_shangjia");
         Until(() => Popped("上架成功") && Rows().Length == 3 && Row(2, "label_number") == "1");
     }
 
@@ -134,11 +134,11 @@ public class BagTests
     {
         Register();
         OpenDetail(3, "衣服");
-        Assert.Equal("[ffff00]精良 [ffff00]布衣 [00bfff]+0", Label(Bag + "label_zhuangbeiDetail_name"));
-        Assert.Equal("[00ff00]可以穿戴", Label(Bag + "label_zhuangbeiDetail_chuandai"));
-        Assert.Equal("[ffffff]防御+10", Label(Bag + "label_zhuangbeiDetail_skill_1"));
-        Assert.StartsWith("[ffff00]", Label(Bag + "label_zhuangbeiDetail_skill_3"));
-        Assert.Equal("[00ff00]未锁定", Label(Bag + "label_zhuangbeiDetail_lock"));
+        Assert.Equal("[ffff00]精良 [ffff00]布衣 [00bfff]+0", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_name"));
+        Assert.Equal("[00ff00]可以穿戴", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_chuandai"));
+        Assert.Equal("[ffffff]防御+10", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_skill_1"));
+        Assert.StartsWith("[ffff00]", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_skill_3"));
+        Assert.Equal("[00ff00]未锁定", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_lock"));
     }
 
     [Fact]
@@ -146,7 +146,7 @@ public class BagTests
     {
         Register();
         OpenDetail(3, "衣服");
-        Click(Bag + "btn_zhuangbeiDetail_chuan");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_chuan");
         Until(() => Label(Bag + "label_result") == "穿戴成功" && Rows().Length == 0);
         OpenGear();
         Until(() => Label(Gear + "label_gearName_3") == "[ffff00]布衣+0");
@@ -157,9 +157,9 @@ public class BagTests
     {
         Register();
         OpenDetail(2, "头盔");
-        Click(Bag + "btn_zhuangbeiDetail_duanzao");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_duanzao");
         Until(() => Label(Bag + "label_result") == "锻造成功: 皮盔 +0");
-        Assert.StartsWith("[ffff00]精良", Label(Bag + "label_zhuangbeiDetail_name"));
+        Assert.StartsWith("[ffff00]精良", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_name"));
     }
 
     [Fact]
@@ -167,10 +167,10 @@ public class BagTests
     {
         Register();
         OpenDetail(3, "衣服");
-        Click(Bag + "btn_zhuangbeiDetail_chongzhu");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_chongzhu");
         Until(() => Label(Bag + "label_result") == "重铸成功: 布衣 +0");
-        Assert.Equal("[ffffff]防御+10", Label(Bag + "label_zhuangbeiDetail_skill_1"));
-        Assert.Equal("[ffff00]" + GameDataManager.gameData_chongzhu.zhuangbei.skillStr[2], Label(Bag + "label_zhuangbeiDetail_skill_3"));
+        Assert.Equal("[ffffff]防御+10", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_skill_1"));
+        Assert.Equal("[ffff00]" + GameDataManager.gameData_chongzhu.zhuangbei.skillStr[2], Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_skill_3"));
     }
 
     [Fact]
@@ -178,11 +178,11 @@ public class BagTests
     {
         Register();
         OpenDetail(3, "衣服");
-        Click(Bag + "btn_zhuangbeiDetail_coinfumo");
-        Until(() => Label(Bag + "label_zhuangbeiDetail_level") == "强化 +0  附魔 1" && Popped("附魔成功"));
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_coinfumo");
+        Until(() => Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_level") == "强化 +0  附魔 1" && Popped("附魔成功"));
         Assert.Equal("金币附魔成功: 布衣 +0", Label(Bag + "label_result"));
-        Click(Bag + "btn_zhuangbeiDetail_diamondfumo");
-        Until(() => Label(Bag + "label_zhuangbeiDetail_level") == "强化 +0  附魔 2");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_diamondfumo");
+        Until(() => Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_level") == "强化 +0  附魔 2");
         Assert.Equal("元宝附魔成功: 布衣 +0", Label(Bag + "label_result"));
     }
 
@@ -191,10 +191,10 @@ public class BagTests
     {
         Register();
         OpenDetail(3, "衣服");
-        Click(Bag + "btn_zhuangbeiDetail_qianghua");
-        Until(() => Label(Bag + "label_zhuangbeiDetail_level") == "强化 +1  附魔 0" && Popped("强化装备成功"));
-        Assert.EndsWith("[00bfff]+1", Label(Bag + "label_zhuangbeiDetail_name"));
-        Assert.Equal("[ffffff]防御+11", Label(Bag + "label_zhuangbeiDetail_skill_1"));
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_qianghua");
+        Until(() => Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_level") == "强化 +1  附魔 0" && Popped("强化装备成功"));
+        Assert.EndsWith("[00bfff]+1", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_name"));
+        Assert.Equal("[ffffff]防御+11", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_skill_1"));
     }
 
     [Fact]
@@ -202,7 +202,7 @@ public class BagTests
     {
         Register();
         OpenDetail(2, "头盔");
-        Click(Bag + "btn_zhuangbeiDetail_fenjie");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_fenjie");
         Until(() => Label(Bag + "label_result") == "分解获得40金币" && Rows().Length == 0);
         Assert.False(Active(Bag + "packageElementDetailUI_zhuangbei"));
     }
@@ -212,12 +212,12 @@ public class BagTests
     {
         Register();
         OpenDetail(2, "头盔");
-        Click(Bag + "btn_zhuangbeiDetail_lock");
-        Until(() => Label(Bag + "label_zhuangbeiDetail_lock") == "[ff0000]已锁定" && Popped("装备已锁定"));
-        Assert.Equal("解锁", Label(Bag + "label_zhuangbeiDetail_lockBtn"));
-        Click(Bag + "btn_zhuangbeiDetail_lock");
-        Until(() => Label(Bag + "label_zhuangbeiDetail_lock") == "[00ff00]未锁定");
-        Assert.Equal("锁定", Label(Bag + "label_zhuangbeiDetail_lockBtn"));
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_lock");
+        Until(() => Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_lock") == "[ff0000]已锁定" && Popped("装备已锁定"));
+        Assert.Equal("解锁", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_lockBtn"));
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_lock");
+        Until(() => Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_lock") == "[00ff00]未锁定");
+        Assert.Equal("锁定", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_lockBtn"));
     }
 
     [Fact]
@@ -225,11 +225,11 @@ public class BagTests
     {
         Register();
         OpenDetail(6, "饰品");
-        Assert.Equal("空", Label(Bag + "label_zhuangbeiDetail_kong_1"));
-        Click(Bag + "btn_zhuangbeiDetail_xiangqian_1");
+        Assert.Equal("空", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_kong_1"));
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_xiangqian_1");
         Until(() => Label(Bag + "label_result") == "第1孔镶嵌宝石成功" && Popped("镶嵌成功，玉佩获得红宝石加成") && !Active("UI Root/PopUI/Panel_ui_serverBlock"));
-        Assert.EndsWith("/3", GameScene.At(Bag + "texture_zhuangbeiDetail_kong_1").GetComponent<UITexture>().mainTexture.name);
-        Assert.False(Active(Bag + "btn_zhuangbeiDetail_xiangqian_1"));
+        Assert.EndsWith("/3", GameScene.At(Bag + "packageElementDetailUI_zhuangbei/texture_zhuangbeiDetail_kong_1").GetComponent<UITexture>().mainTexture.name);
+        Assert.False(Active(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_xiangqian_1"));
         Click(Bag + "btn_daoju");
         Until(() => Label(Bag + "label_title") == "背包" && Rows().Length == 3 && Row(2, "label_number") == "2");
     }
@@ -266,10 +266,10 @@ public class BagTests
         OpenGear();
         Click(Gear + "btn_gear_1");
         Assert.True(Active(Gear + "packageElementDetailUI"));
-        Assert.Equal("[ffffff]普通 [ffffff]青铜剑 [00bfff]+0", Label(Gear + "label_chosenGear_detail_name"));
-        Assert.Equal("武器", Label(Gear + "label_chosenGear_detail_type"));
-        Assert.Equal("[ffffff]攻击+12", Label(Gear + "label_chosenGear_detail_skill_1"));
-        Click(Gear + "btn_chosenGear_detail_close");
+        Assert.Equal("[ffffff]普通 [ffffff]青铜剑 [00bfff]+0", Label(Gear + "packageElementDetailUI/label_chosenGear_detail_name"));
+        Assert.Equal("武器", Label(Gear + "packageElementDetailUI/label_chosenGear_detail_type"));
+        Assert.Equal("[ffffff]攻击+12", Label(Gear + "packageElementDetailUI/label_chosenGear_detail_skill_1"));
+        Click(Gear + "packageElementDetailUI/btn_chosenGear_detail_close");
         Assert.False(Active(Gear + "packageElementDetailUI"));
     }
 
@@ -279,7 +279,7 @@ public class BagTests
         Register();
         OpenGear();
         Click(Gear + "btn_gear_1");
-        Click(Gear + "btn_chosenGear_detail_xiezai");
+        Click(Gear + "packageElementDetailUI/btn_chosenGear_detail_xiezai");
         Until(() => Active(Gear + "obj_none_1") && Label(Gear + "label_gongji") == "22");
     }
 
@@ -293,15 +293,15 @@ public class BagTests
         try
         {
             Click(Gear + "btn_chongzhi");
-            Click(Gear + "btn_chongzhi_1");
+            Click(Gear + "panel_chongzhi/btn_chongzhi_1");
             Until(() => Popped("充值成功") && Active(Gear + "btn_vip") && Label(Gear + "label_diamondNum") == "138");
         }
         finally { http.PostAsync("http://localhost:3001/test/refuse-chongzhi", null).Wait(); }
         Click(Gear + "btn_vip");
         Assert.True(Active(Gear + "obj_vip"));
-        Assert.Equal("[00bfff]贵族1", Label(Gear + "label_vipLevel_1"));
-        Assert.Equal("[ff0000]贵族2", Label(Gear + "label_vipLevel_2"));
-        Assert.Equal("还有[ff0000]62[ffffff]点数达到[ff0000]贵族2", Label(Gear + "label_vip_info"));
+        Assert.Equal("[00bfff]贵族1", Label(Gear + "obj_vip/label_vipLevel_1"));
+        Assert.Equal("[ff0000]贵族2", Label(Gear + "obj_vip/label_vipLevel_2"));
+        Assert.Equal("还有[ff0000]62[ffffff]点数达到[ff0000]贵族2", Label(Gear + "obj_vip/label_vip_info"));
     }
 
     [Fact]
@@ -310,14 +310,14 @@ public class BagTests
         Register();
         OpenGear();
         Click(Gear + "btn_vip_question");
-        Assert.Equal("贵族1需要10点", Label(Gear + "label_vip_question_info"));
-        Assert.False(Active(Gear + "btn_vip_question_previous"));
-        Click(Gear + "btn_vip_question_next");
-        Assert.Equal("贵族2需要100点", Label(Gear + "label_vip_question_info"));
-        Assert.Equal("专属称号：贵族2", Label(Gear + "label_vip_question_des_10"));
-        for (int i = 0; i < 8; i++) Click(Gear + "btn_vip_question_next");
-        Assert.Equal("贵族10需要50000点", Label(Gear + "label_vip_question_info"));
-        Assert.False(Active(Gear + "btn_vip_question_next"));
+        Assert.Equal("贵族1需要10点", Label(Gear + "obj_vip_question/label_vip_question_info"));
+        Assert.False(Active(Gear + "obj_vip_question/btn_vip_question_previous"));
+        Click(Gear + "obj_vip_question/btn_vip_question_next");
+        Assert.Equal("贵族2需要100点", Label(Gear + "obj_vip_question/label_vip_question_info"));
+        Assert.Equal("专属称号：贵族2", Label(Gear + "obj_vip_question/label_vip_question_des_10"));
+        for (int i = 0; i < 8; i++) Click(Gear + "obj_vip_question/btn_vip_question_next");
+        Assert.Equal("贵族10需要50000点", Label(Gear + "obj_vip_question/label_vip_question_info"));
+        Assert.False(Active(Gear + "obj_vip_question/btn_vip_question_next"));
     }
 
     [Fact]
@@ -326,7 +326,7 @@ public class BagTests
         Register();
         OpenGear();
         Click(Gear + "btn_yijianfenjie");
-        Click(Gear + "btn_yijianfenjie_yes");
+        Click(Gear + "panel_yijianfenjie/btn_yijianfenjie_yes");
         Until(() => Popped("一键分解了4件装备，获得160金币"));
         Click(Gear + "btn_close");
         OpenBag();
@@ -352,17 +352,17 @@ public class BagTests
     {
         Register();
         OpenDetail(3, "衣服");
-        Click(Bag + "btn_zhuangbeiDetail_duanzao");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_duanzao");
         Until(() => Popped("金币不足"));
-        Assert.StartsWith("[ffff00]精良", Label(Bag + "label_zhuangbeiDetail_name"));
+        Assert.StartsWith("[ffff00]精良", Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_name"));
         Assert.Equal("", Label(Bag + "label_result"));
-        Click(Bag + "btn_zhuangbeiDetail_lock");
-        Until(() => Label(Bag + "label_zhuangbeiDetail_lock") == "[ff0000]已锁定");
-        Click(Bag + "btn_zhuangbeiDetail_fenjie");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_lock");
+        Until(() => Label(Bag + "packageElementDetailUI_zhuangbei/label_zhuangbeiDetail_lock") == "[ff0000]已锁定");
+        Click(Bag + "packageElementDetailUI_zhuangbei/btn_zhuangbeiDetail_fenjie");
         Assert.True(Popped("装备已锁定，请先解锁再分解"));
         OpenGear();
         Click(Gear + "btn_yijianfenjie");
-        Click(Gear + "btn_yijianfenjie_yes");
+        Click(Gear + "panel_yijianfenjie/btn_yijianfenjie_yes");
         Until(() => Popped("一键分解了3件装备，获得120金币"));
         Click(Gear + "btn_close");
         OpenBag();

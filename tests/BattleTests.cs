@@ -89,18 +89,18 @@ public class BattleTests
     [Fact]
     public void SettingsSwitchesAreSavedAcrossARestartAndRuleTheFights()
     {
-        string[] checks = { "obj_setting_1_autoBattle_check", "obj_setting_2_playMusic_check", "obj_setting_3_playSound_check", "obj_setting_4_yijianfenjie_check" };
+        string[] checks = { "obj_setting/obj_setting_1_autoBattle_check", "obj_setting/obj_setting_2_playMusic_check", "obj_setting/obj_setting_3_playSound_check", "obj_setting/obj_setting_4_yijianfenjie_check" };
         Register();
         try
         {
             GameScene.Click(B + "btn_setting");
             Assert.True(Active(B + "obj_setting"));
             Assert.Equal(new[] { false, true, true, false }, checks.Select(c => Active(B + c)));
-            foreach (string b in new[] { "btn_setting_1_autoBattle", "btn_setting_2_playMusic", "btn_setting_3_playSound", "btn_setting_4_yijianfenjie" })
+            foreach (string b in new[] { "obj_setting/btn_setting_1_autoBattle", "obj_setting/btn_setting_2_playMusic", "obj_setting/btn_setting_3_playSound", "obj_setting/btn_setting_4_yijianfenjie" })
                 GameScene.Click(B + b);
             Assert.Equal(new[] { true, false, false, true }, checks.Select(c => Active(B + c)));
             Assert.True(GameScene.At("UI Root/GameMusicManager").GetComponent<AudioSource>().mute);
-            GameScene.Click(B + "btn_setting_close_1");
+            GameScene.Click(B + "obj_setting/btn_setting_close_1");
             Assert.False(Active(B + "obj_setting"));
 
             Register();   // the game starts again
@@ -108,7 +108,7 @@ public class BattleTests
             GameScene.Click(B + "btn_setting");
             Assert.Equal(new[] { true, false, false, true }, checks.Select(c => Active(B + c)));
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { GameDataManager.GetAutoBattle(), GameDataManager.GetMusicStatus(), GameDataManager.GetSoundStatus(), GameDataManager.GetAutoYijianfenjie() });
-            GameScene.Click(B + "btn_setting_close_2");
+            GameScene.Click(B + "obj_setting/btn_setting_close_2");
             Assert.False(Active(B + "obj_setting"));
 
             // Auto battle jumps each fight to its result; auto dismantle breaks up the gear a win drops.
@@ -143,10 +143,10 @@ public class BattleTests
     {
         string me = Register();
         GameScene.Click(B + "btn_pvp");
-        GameScene.Click(B + "btn_pvp_close");
+        GameScene.Click(B + "obj_pvp_enter/btn_pvp_close");
         Assert.False(Active(B + "obj_pvp_enter"));
         GameScene.Click(B + "btn_pvp");
-        GameScene.Click(B + "btn_pvp_enter");
+        GameScene.Click(B + "obj_pvp_enter/btn_pvp_enter");
         Until(() => On(P) && !On(B));
         Assert.Equal("竞技场", Label(P + "mapName"));
 
@@ -174,14 +174,14 @@ public class BattleTests
         GameScene.Click(K + "btn_kuang_3");
         Assert.True(Active(K + "panel_kuangBattle"));
         Assert.False(Active(K + "panel_kuangDig"));
-        Assert.Equal("lisi", Label(K + "label_kuangBattle_name"));
-        Assert.Equal("该矿区可以产出元宝", Label(K + "label_kuangBattle_chanchu"));
-        Assert.Equal("10", Label(K + "label_kuangBattle_num"));
-        GameScene.Click(K + "btn_kuangBattle_no");
+        Assert.Equal("lisi", Label(K + "panel_kuangBattle/label_kuangBattle_name"));
+        Assert.Equal("该矿区可以产出元宝", Label(K + "panel_kuangBattle/label_kuangBattle_chanchu"));
+        Assert.Equal("10", Label(K + "panel_kuangBattle/label_kuangBattle_num"));
+        GameScene.Click(K + "panel_kuangBattle/btn_kuangBattle_no");
         Assert.False(Active(K + "panel_kuangBattle"));
 
         GameScene.Click(K + "btn_kuang_2");   // 银矿, held by nobody: its guard fights
-        GameScene.Click(K + "btn_kuangBattle_yes");
+        GameScene.Click(K + "panel_kuangBattle/btn_kuangBattle_yes");
         Until(() => On(KB) && !On(K));
         Assert.Equal("矿区争夺战", Label(KB + "mapName"));
         Until(() => News().Contains(me + "遇到了玩家守矿者"), 10);
@@ -194,10 +194,10 @@ public class BattleTests
         GameScene.Click(K + "btn_kuang_2");
         Assert.True(Active(K + "panel_kuangDig"));
         Assert.False(Active(K + "panel_kuangBattle"));
-        Assert.Equal("该矿区可以产出金币", Label(K + "label_kuangDig_chanchu"));
-        Assert.Equal("1000", Label(K + "label_kuangDig_num"));
+        Assert.Equal("该矿区可以产出金币", Label(K + "panel_kuangDig/label_kuangDig_chanchu"));
+        Assert.Equal("1000", Label(K + "panel_kuangDig/label_kuangDig_num"));
         var mines = GameDataManager.gameData_getchengchis;
-        GameScene.Click(K + "btn_kuangDig_yes");
+        GameScene.Click(K + "panel_kuangDig/btn_kuangDig_yes");
         Until(() => PopUp("挖矿成功，获得银矿金币1000") && GameDataManager.gameData_getchengchis != mines);
 
         GameScene.Click(K + "btn_close");
@@ -228,11 +228,11 @@ public class BattleTests
 
         GameScene.Click(M + "btn_createTeam");
         Assert.True(Active(M + "obj_createTeam"));
-        GameScene.Click(M + "btn_createTeam_yes");
+        GameScene.Click(M + "obj_createTeam/btn_createTeam_yes");
         Assert.True(PopUp("邀请玩家的名字不能为空白"));
-        GameScene.Type(M + "nameInput", first);
-        Assert.Equal(first, Label(M + "label_nameInput"));
-        GameScene.Click(M + "btn_createTeam_yes");
+        GameScene.Type(M + "obj_createTeam/nameInput", first);
+        Assert.Equal(first, Label(M + "obj_createTeam/label_nameInput"));
+        GameScene.Click(M + "obj_createTeam/btn_createTeam_yes");
         Assert.False(Active(M + "obj_createTeam"));
         Until(() => PopUp("已向" + first + "发出组队邀请"));
         GameScene.Click(M + "btn_close");
@@ -240,10 +240,10 @@ public class BattleTests
 
         // The invited player declines.
         Restart();
-        GameScene.Type("UI Root/GameMenu_Panel/account_Input", first);
-        GameScene.Type("UI Root/GameMenu_Panel/password_Input", "pw");
-        GameScene.Click("UI Root/GameMenu_Panel/btn_Login");
-        GameScene.Click("UI Root/GameMenu_Panel/btn_server_1");
+        GameScene.Type("UI Root/GameMenu_Panel/Obj_userInfo/account_Input", first);
+        GameScene.Type("UI Root/GameMenu_Panel/Obj_userInfo/password_Input", "pw");
+        GameScene.Click("UI Root/GameMenu_Panel/Obj_userInfo/btn_Login");
+        GameScene.Click("UI Root/GameMenu_Panel/Obj_serverInfo/btn_server_1");
         Until(() => On(B) && GameDataManager.gameData_getrolestatus.name == first);
         GameScene.Click(B + "btn_mail");
         Until(() => Active(rows) && Rows(rows).Length == 3);

@@ -72,10 +72,10 @@ public sealed class GameFixture : IDisposable
     {
         if (Active("UI Root/GamePlay_Panel")) Restart();
         string account = "t" + Environment.ProcessId + "_" + (++accounts);
-        GameScene.Type("UI Root/GameMenu_Panel/account_Input", account);
-        GameScene.Type("UI Root/GameMenu_Panel/password_Input", "pw");
-        GameScene.Click("UI Root/GameMenu_Panel/btn_Register");
-        GameScene.Click("UI Root/GameMenu_Panel/btn_server_1");
+        GameScene.Type("UI Root/GameMenu_Panel/Obj_userInfo/account_Input", account);
+        GameScene.Type("UI Root/GameMenu_Panel/Obj_userInfo/password_Input", "pw");
+        GameScene.Click("UI Root/GameMenu_Panel/Obj_userInfo/btn_Register");
+        GameScene.Click("UI Root/GameMenu_Panel/Obj_serverInfo/btn_server_1");
         Until(() => Active("UI Root/Panel_ui_2_Battle(Clone)") && GameDataManager.gameData_getrolestatus.name == account);
         return account;
     }

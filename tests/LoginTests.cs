@@ -10,9 +10,9 @@ public class LoginTests
     static void OpenServerList(string account, string password, string button)
     {
         Restart();
-        GameScene.Type(Menu + "account_Input", account);
-        GameScene.Type(Menu + "password_Input", password);
-        GameScene.Click(Menu + button);
+        GameScene.Type(Menu + "Obj_userInfo/account_Input", account);
+        GameScene.Type(Menu + "Obj_userInfo/password_Input", password);
+        GameScene.Click(Menu + "Obj_userInfo/" + button);
     }
 
     [Fact]
@@ -20,9 +20,9 @@ public class LoginTests
     {
         OpenServerList("list", "pw", "btn_Login");
         Assert.True(Active(Menu + "Obj_serverInfo"));
-        Assert.Equal("西镇:一区", Label(Menu + "label_server_1"));
-        Assert.Equal("东城:二区", Label(Menu + "label_server_2"));
-        Assert.False(Active(Menu + "label_server_10"));
+        Assert.Equal("西镇:一区", Label(Menu + "Obj_serverInfo/label_server_1"));
+        Assert.Equal("东城:二区", Label(Menu + "Obj_serverInfo/label_server_2"));
+        Assert.False(Active(Menu + "Obj_serverInfo/label_server_10"));
     }
 
     [Fact]
@@ -32,13 +32,13 @@ public class LoginTests
         Assert.False(Active(Menu));
 
         OpenServerList(account, "pw", "btn_Login");
-        GameScene.Click(Menu + "btn_server_2");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_server_2");
         Until(() => Active("UI Root/GamePlay_Panel"));
 
         Restart();
-        Assert.Equal(account, GameScene.At(Menu + "account_Input").GetComponent<UIInput>().value);
-        GameScene.Click(Menu + "btn_Login");
-        GameScene.Click(Menu + "btn_server_1");
+        Assert.Equal(account, GameScene.At(Menu + "Obj_userInfo/account_Input").GetComponent<UIInput>().value);
+        GameScene.Click(Menu + "Obj_userInfo/btn_Login");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_server_1");
         Until(() => Active("UI Root/Panel_ui_2_Battle(Clone)"));
         Assert.Equal(account, GameDataManager.gameData_getrolestatus.name);
     }
@@ -48,16 +48,16 @@ public class LoginTests
     {
         GameDataManager.SetUserId("");
         OpenServerList("a", "a", "btn_Register");
-        GameScene.Type(Menu + "account_Input", "");
-        GameScene.Type(Menu + "password_Input", "");
+        GameScene.Type(Menu + "Obj_userInfo/account_Input", "");
+        GameScene.Type(Menu + "Obj_userInfo/password_Input", "");
         Restart();
-        GameScene.Click(Menu + "btn_Register");
+        GameScene.Click(Menu + "Obj_userInfo/btn_Register");
         Assert.True(Active(Menu + "obj_popWarning"));
         Assert.False(Active(Menu + "Obj_serverInfo"));
         Until(() => !Active(Menu + "obj_popWarning"), 3);
 
         OpenServerList("zhangsan", "wrong", "btn_Login");
-        GameScene.Click(Menu + "btn_server_1");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_server_1");
         Until(() => Active("UI Root/PopUI/Panel_ui_serverPopup"));
         Assert.Equal("密码错误", Label("UI Root/PopUI/Panel_ui_serverPopup/label_info"));
         Assert.True(Active(Menu));
@@ -67,24 +67,24 @@ public class LoginTests
     public void CloseServerScreenAndSwitchMusicAndSound()
     {
         OpenServerList("switch", "pw", "btn_Register");
-        GameScene.Click(Menu + "btn_serverUIClose");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_serverUIClose");
         Assert.False(Active(Menu + "Obj_serverInfo"));
         Assert.True(Active(Menu + "Obj_userInfo"));
 
         AudioSource music = GameScene.At("UI Root/GameMusicManager").GetComponent<AudioSource>();
         int musicStatus = GameDataManager.GetMusicStatus();
-        GameScene.Click(Menu + "btn_musicSwitch");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_musicSwitch");
         Assert.Equal(1 - musicStatus, GameDataManager.GetMusicStatus());
         Assert.Equal(musicStatus == 0, music.mute);
-        Assert.EndsWith(musicStatus == 0 ? "music_off" : "music_on", GameScene.At(Menu + "texture_musicIcon").GetComponent<UITexture>().mainTexture.name);
+        Assert.EndsWith(musicStatus == 0 ? "music_off" : "music_on", GameScene.At(Menu + "Obj_serverInfo/texture_musicIcon").GetComponent<UITexture>().mainTexture.name);
 
         int soundStatus = GameDataManager.GetSoundStatus();
-        GameScene.Click(Menu + "btn_soundSwitch");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_soundSwitch");
         Assert.Equal(1 - soundStatus, GameDataManager.GetSoundStatus());
         Restart();
         Assert.Equal(1 - soundStatus, GameDataManager.GetSoundStatus());
-        GameScene.Click(Menu + "btn_soundSwitch");
-        GameScene.Click(Menu + "btn_musicSwitch");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_soundSwitch");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_musicSwitch");
     }
 
     [Fact]

@@ -45,13 +45,13 @@ public class MainMenuTests
         GameScene.Click(Stats + "obj_logout/btn_logout_yes");
         Until(() => Active(Menu + "Obj_userInfo"));
         Assert.False(Active("UI Root/GamePlay_Panel"));
-        Assert.Equal("", GameScene.At(Menu + "account_Input").GetComponent<UIInput>().value);
-        Assert.Equal("", GameScene.At(Menu + "password_Input").GetComponent<UIInput>().value);
+        Assert.Equal("", GameScene.At(Menu + "Obj_userInfo/account_Input").GetComponent<UIInput>().value);
+        Assert.Equal("", GameScene.At(Menu + "Obj_userInfo/password_Input").GetComponent<UIInput>().value);
 
         Restart();
         Assert.Equal("", GameDataManager.GetUserId());
-        Assert.Equal("", GameScene.At(Menu + "account_Input").GetComponent<UIInput>().value);
-        Assert.Equal("", GameScene.At(Menu + "password_Input").GetComponent<UIInput>().value);
+        Assert.Equal("", GameScene.At(Menu + "Obj_userInfo/account_Input").GetComponent<UIInput>().value);
+        Assert.Equal("", GameScene.At(Menu + "Obj_userInfo/password_Input").GetComponent<UIInput>().value);
     }
 
     [Fact]

@@ -41,8 +41,8 @@ public class ShopTests
     static void Recharge(string screen, string button, string result)
     {
         GameScene.Click(screen + "btn_chongzhi");
-        Pops(result, () => GameScene.Click(screen + button));
-        GameScene.Click(screen + "btn_chongzhi_close");
+        Pops(result, () => GameScene.Click(screen + "panel_chongzhi/" + button));
+        GameScene.Click(screen + "panel_chongzhi/btn_chongzhi_close");
     }
 
     static void Stand(string call)
@@ -68,18 +68,18 @@ public class ShopTests
         ClickIn(sword, "btn_icon");
         Assert.True(Active(Smithy + "packageElementDetailUI"));
         Assert.False(Active(Smithy + "Scroll View"));
-        Assert.EndsWith("玄铁剑", Label(Smithy + "label_packageElementDetailUI_name"));
-        Assert.Equal("200 元宝", Label(Smithy + "label_packageElementDetailUI_price"));
-        Assert.Equal("10", Label(Smithy + "label_packageElementDetailUI_needLevel"));
-        Assert.Contains("攻击+", Label(Smithy + "label_packageElementDetailUI_skill_1"));
-        Pops("元宝不足", () => GameScene.Click(Smithy + "btn_yes_packageElementDetail"));
+        Assert.EndsWith("玄铁剑", Label(Smithy + "packageElementDetailUI/label_packageElementDetailUI_name"));
+        Assert.Equal("200 元宝", Label(Smithy + "packageElementDetailUI/label_packageElementDetailUI_price"));
+        Assert.Equal("10", Label(Smithy + "packageElementDetailUI/label_packageElementDetailUI_needLevel"));
+        Assert.Contains("攻击+", Label(Smithy + "packageElementDetailUI/label_packageElementDetailUI_skill_1"));
+        Pops("元宝不足", () => GameScene.Click(Smithy + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Assert.Equal("拥有元宝: 100", Label(Smithy + "label_money"));
 
         GameScene.Click(Smithy + "btn_item_2");
         Until(() => Label(Smithy + "label_title") == "积分铁匠铺");
         ClickIn(Rows(Smithy + "Scroll View")[0], "btn_buy");
-        Assert.Equal("50 积分", Label(Smithy + "label_packageElementDetailUI_price"));
-        Pops("购买成功", () => GameScene.Click(Smithy + "btn_yes_packageElementDetail"));
+        Assert.Equal("50 积分", Label(Smithy + "packageElementDetailUI/label_packageElementDetailUI_price"));
+        Pops("购买成功", () => GameScene.Click(Smithy + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Until(() => Label(Smithy + "label_money") == "拥有积分: 50");
         Assert.Equal("积分铁匠铺", Label(Smithy + "label_title"));
     }
@@ -99,23 +99,23 @@ public class ShopTests
         Assert.Equal("使用后恢复20点体力", Text(potion, "label_info"));
         Assert.Equal("10", Text(potion, "label_price_2"));
         ClickIn(potion, "btn_buy");
-        Assert.Equal("体力药水", Label(Shop + "label_packageElementDetailUI_itemName"));
-        Assert.Equal("10", Label(Shop + "label_packageElementDetailUI_itemTotalPrice"));
-        GameScene.Click(Shop + "btn_packageElementDetailUI_add");
-        GameScene.Click(Shop + "btn_packageElementDetailUI_add");
-        GameScene.Click(Shop + "btn_packageElementDetailUI_minus");
-        Assert.Equal("2", Label(Shop + "label_packageElementDetailUI_itemNumber"));
-        Assert.Equal("20", Label(Shop + "label_packageElementDetailUI_itemTotalPrice"));
-        GameScene.Type(Shop + "numberInput", "4");
-        Assert.Equal("40", Label(Shop + "label_packageElementDetailUI_itemTotalPrice"));
-        Pops("购买成功", () => GameScene.Click(Shop + "btn_yes_packageElementDetail"));
+        Assert.Equal("体力药水", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemName"));
+        Assert.Equal("10", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemTotalPrice"));
+        GameScene.Click(Shop + "packageElementDetailUI/btn_packageElementDetailUI_add");
+        GameScene.Click(Shop + "packageElementDetailUI/btn_packageElementDetailUI_add");
+        GameScene.Click(Shop + "packageElementDetailUI/btn_packageElementDetailUI_minus");
+        Assert.Equal("2", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemNumber"));
+        Assert.Equal("20", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemTotalPrice"));
+        GameScene.Type(Shop + "packageElementDetailUI/numberInput", "4");
+        Assert.Equal("40", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemTotalPrice"));
+        Pops("购买成功", () => GameScene.Click(Shop + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Until(() => Label(Shop + "label_money") == "拥有元宝: 60");
         Assert.Equal("元宝黑市", Label(Shop + "label_title"));
 
         ClickIn(Rows(Shop + "Scroll View")[0], "btn_buy");
-        GameScene.Type(Shop + "numberInput", "7");
-        Assert.Equal("70", Label(Shop + "label_packageElementDetailUI_itemTotalPrice"));
-        Pops("元宝不足", () => GameScene.Click(Shop + "btn_yes_packageElementDetail"));
+        GameScene.Type(Shop + "packageElementDetailUI/numberInput", "7");
+        Assert.Equal("70", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemTotalPrice"));
+        Pops("元宝不足", () => GameScene.Click(Shop + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Assert.Equal("拥有元宝: 60", Label(Shop + "label_money"));
     }
 
@@ -125,8 +125,8 @@ public class ShopTests
         Register();
         Open("btn_8_shop", Shop, "积分黑市");
         ClickIn(Rows(Shop + "Scroll View")[1], "btn_icon");
-        Assert.Equal("经验丹", Label(Shop + "label_packageElementDetailUI_itemName"));
-        Pops("购买成功", () => GameScene.Click(Shop + "btn_yes_packageElementDetail"));
+        Assert.Equal("经验丹", Label(Shop + "packageElementDetailUI/label_packageElementDetailUI_itemName"));
+        Pops("购买成功", () => GameScene.Click(Shop + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Until(() => Label(Shop + "label_money") == "拥有积分: 60");
         Assert.Equal("积分黑市", Label(Shop + "label_title"));
     }
@@ -138,9 +138,9 @@ public class ShopTests
         GameScene.Click(Tabs + "btn_3_package");
         Until(() => Active(Bag + "label_title"));
         ClickIn(Rows(Bag + "Scroll View/scroll_prefab_parent")[0], "btn_item");
-        GameScene.Type(Bag + "numberInput", "2");
-        GameScene.Type(Bag + "priceInput", "6");
-        Pops("上架成功", () => GameScene.Click(Bag + "btn_daojuDetail_shangjia"));
+        GameScene.Type(Bag + "packageElementDetailUI_daoju/numberInput", "2");
+        GameScene.Type(Bag + "packageElementDetailUI_daoju/priceInput", "6");
+        Pops("上架成功", () => GameScene.Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_shangjia"));
 
         Open("btn_7_auction", Market, "总上架");
         Until(() => Label(Market + "label_money") == "拥有元宝: 100");
@@ -150,9 +150,9 @@ public class ShopTests
         Assert.Equal("购买", Text(lisis, "label_buy"));
         Assert.Contains(rows, r => Text(r, "label_price_2") == "12元宝" && Text(r, "label_number") == "2");
         ClickIn(lisis, "btn_buy");
-        Assert.Equal("体力药水", Label(Market + "label_packageElementDetail_name"));
-        Assert.Equal("40", Label(Market + "label_packageElementDetail_totalPrice"));
-        Pops("购买成功", () => GameScene.Click(Market + "btn_yes_packageElementDetail"));
+        Assert.Equal("体力药水", Label(Market + "packageElementDetailUI/label_packageElementDetail_name"));
+        Assert.Equal("40", Label(Market + "packageElementDetailUI/label_packageElementDetail_totalPrice"));
+        Pops("购买成功", () => GameScene.Click(Market + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Until(() => Label(Market + "label_money") == "拥有元宝: 60");
         Assert.Equal(rows.Length - 1, Rows(Market + "Scroll View").Length);
 
@@ -179,13 +179,13 @@ public class ShopTests
         GameScene.Click(Tabs + "btn_3_package");
         Until(() => Active(Bag + "label_title"));
         ClickIn(Rows(Bag + "Scroll View/scroll_prefab_parent")[0], "btn_item");
-        GameScene.Type(Bag + "priceInput", "3");
-        Pops("上架成功", () => GameScene.Click(Bag + "btn_daojuDetail_shangjia"));
+        GameScene.Type(Bag + "packageElementDetailUI_daoju/priceInput", "3");
+        Pops("上架成功", () => GameScene.Click(Bag + "packageElementDetailUI_daoju/btn_daojuDetail_shangjia"));
 
         Open("btn_7_auction", Market, "总上架");
         Transform mine = Rows(Market + "Scroll View").First(r => Text(r, "label_price_2") == "3元宝");
         ClickIn(mine, "btn_buy");
-        Pops("不能购买自己上架的物品", () => GameScene.Click(Market + "btn_yes_packageElementDetail"));
+        Pops("不能购买自己上架的物品", () => GameScene.Click(Market + "packageElementDetailUI/btn_yes_packageElementDetail"));
         Assert.Equal("拥有元宝: 100", Label(Market + "label_money"));
         Assert.Contains(Rows(Market + "Scroll View"), r => Text(r, "label_price_2") == "3元宝");
     }
@@ -221,19 +221,19 @@ public class ShopTests
             Recharge(Smithy, "btn_chongzhi_2", "充值成功");
             Until(() => Label(Smithy + "label_money") == "拥有元宝: 200");
             ClickIn(Rows(Smithy + "Scroll View")[0], "btn_buy");
-            Pops("购买成功", () => GameScene.Click(Smithy + "btn_yes_packageElementDetail"));
+            Pops("购买成功", () => GameScene.Click(Smithy + "packageElementDetailUI/btn_yes_packageElementDetail"));
             Until(() => Label(Smithy + "label_money") == "拥有元宝: 0");
             Assert.Equal("元宝铁匠铺", Label(Smithy + "label_title"));
 
             GameScene.Click(Tabs + "btn_4_gear");
             Until(() => Active(Gear + "btn_vip"));
             GameScene.Click(Gear + "btn_vip");
-            Assert.Equal("[00bfff]贵族2", Label(Gear + "label_vipLevel_1"));
+            Assert.Equal("[00bfff]贵族2", Label(Gear + "obj_vip/label_vipLevel_1"));
             Recharge(Gear, "btn_chongzhi_4", "充值成功");
             Until(() => Label(Gear + "label_diamondNum") == "258");
             GameScene.Click(Gear + "btn_vip");
-            Assert.Equal("[00bfff]贵族3", Label(Gear + "label_vipLevel_1"));
-            Assert.Equal("还有[ff0000]142[ffffff]点数达到[ff0000]贵族4", Label(Gear + "label_vip_info"));
+            Assert.Equal("[00bfff]贵族3", Label(Gear + "obj_vip/label_vipLevel_1"));
+            Assert.Equal("还有[ff0000]142[ffffff]点数达到[ff0000]贵族4", Label(Gear + "obj_vip/label_vip_info"));
         }
         finally
         {

@@ -134,13 +134,13 @@ public class SkillsTests
         Assert.Equal(GameTextManager.red + "lisi", RowLabel(Rank, 0, "label_name"));
         Assert.Contains(Enumerable.Range(0, RowCount(Rank)), i => RowLabel(Rank, i, "label_name").EndsWith(account));
         ClickRow(Rank, 0, "btn_check");
-        Assert.Equal("lisi", Label(Rank + "label_playerDetail_name"));
-        Assert.Equal("等级8", Label(Rank + "label_playerDetail_level"));
-        Assert.EndsWith("布衣+0", Label(Rank + "label_playerDetail_gearName_3"));
-        GameScene.Click(Rank + "btn_playerDetail_weapon_3");
-        Assert.Equal("衣服", Label(Rank + "label_gearDetail_type"));
-        Assert.Contains("布衣", Label(Rank + "label_gearDetail_name"));
-        Assert.EndsWith("防御+10", Label(Rank + "label_gearDetail_skill_1"));
+        Assert.Equal("lisi", Label(Rank + "obj_playerDetail/label_playerDetail_name"));
+        Assert.Equal("等级8", Label(Rank + "obj_playerDetail/label_playerDetail_level"));
+        Assert.EndsWith("布衣+0", Label(Rank + "obj_playerDetail/label_playerDetail_gearName_3"));
+        GameScene.Click(Rank + "obj_playerDetail/btn_playerDetail_weapon_3");
+        Assert.Equal("衣服", Label(Rank + "obj_playerDetail/obj_gearDetail/label_gearDetail_type"));
+        Assert.Contains("布衣", Label(Rank + "obj_playerDetail/obj_gearDetail/label_gearDetail_name"));
+        Assert.EndsWith("防御+10", Label(Rank + "obj_playerDetail/obj_gearDetail/label_gearDetail_skill_1"));
 
         GameScene.Click(Rank + "btn_level");
         Until(() => Label(Rank + "label_title") == "等级排行榜");
@@ -157,14 +157,14 @@ public class SkillsTests
         GameScene.Click(Rank + "btn_level");
         Until(() => Label(Rank + "label_title") == "等级排行榜");
         ClickRow(Rank, 0, "btn_check");   // wangwu wears only a belt; lisi, first by power, has none
-        Assert.Equal("wangwu", Label(Rank + "label_playerDetail_name"));
-        GameScene.Click(Rank + "btn_gearDetail_close");
-        GameScene.Click(Rank + "btn_playerDetail_weapon_1");
-        Assert.False(Active(Rank + "obj_gearDetail"));
-        GameScene.Click(Rank + "btn_playerDetail_weapon_4");
-        Assert.True(Active(Rank + "obj_gearDetail"));
-        Assert.Equal("腰带", Label(Rank + "label_gearDetail_type"));
-        Assert.Contains("丝带", Label(Rank + "label_gearDetail_name"));
+        Assert.Equal("wangwu", Label(Rank + "obj_playerDetail/label_playerDetail_name"));
+        GameScene.Click(Rank + "obj_playerDetail/obj_gearDetail/btn_gearDetail_close");
+        GameScene.Click(Rank + "obj_playerDetail/btn_playerDetail_weapon_1");
+        Assert.False(Active(Rank + "obj_playerDetail/obj_gearDetail"));
+        GameScene.Click(Rank + "obj_playerDetail/btn_playerDetail_weapon_4");
+        Assert.True(Active(Rank + "obj_playerDetail/obj_gearDetail"));
+        Assert.Equal("腰带", Label(Rank + "obj_playerDetail/obj_gearDetail/label_gearDetail_type"));
+        Assert.Contains("丝带", Label(Rank + "obj_playerDetail/obj_gearDetail/label_gearDetail_name"));
     }
 
     [Fact]
@@ -211,11 +211,11 @@ public class SkillsTests
 
         GameScene.Type(Draw + "priceInput", "30");
         GameScene.Click(Draw + "btn_chouzb");
-        Until(() => Label(Draw + "label_story") != "");
-        Assert.Contains("30元宝盘缠", Label(Draw + "label_story"));
+        Until(() => Label(Draw + "obj_zhuangbei/label_story") != "");
+        Assert.Contains("30元宝盘缠", Label(Draw + "obj_zhuangbei/label_story"));
         Assert.Equal("70", Label(Draw + "label_yuanBaoNum"));
-        Assert.NotEqual("", Label(Draw + "label_zhuangbei_name"));
-        Assert.True(Popped("游历获得装备:" + Label(Draw + "label_zhuangbei_name")));
+        Assert.NotEqual("", Label(Draw + "obj_zhuangbei/label_zhuangbei_name"));
+        Assert.True(Popped("游历获得装备:" + Label(Draw + "obj_zhuangbei/label_zhuangbei_name")));
     }
 
     [Fact]
@@ -230,24 +230,24 @@ public class SkillsTests
         Assert.Equal("50元宝", RowLabel(Sect, qingyun, "label_group_price"));
 
         GameScene.Click(Sect + "btn_createGroup");
-        Assert.Equal("100元宝", Label(Sect + "label_createGroup_currentYuanbao"));
-        GameScene.Type(Sect + "input_createGroup_name", account);
-        GameScene.Type(Sect + "input_createGroup_price", "2");
-        Assert.Equal("20元宝", Label(Sect + "label_createGroup_Totalprice"));
-        GameScene.Click(Sect + "btn_createGroup_yes");
+        Assert.Equal("100元宝", Label(Sect + "obj_panel_createGroup/label_createGroup_currentYuanbao"));
+        GameScene.Type(Sect + "obj_panel_createGroup/input_createGroup_name", account);
+        GameScene.Type(Sect + "obj_panel_createGroup/input_createGroup_price", "2");
+        Assert.Equal("20元宝", Label(Sect + "obj_panel_createGroup/label_createGroup_Totalprice"));
+        GameScene.Click(Sect + "obj_panel_createGroup/btn_createGroup_yes");
         Until(() => Label(Sect + "label_mygroup_groupName") == account);
         Assert.Equal(account, Label(Sect + "label_mygroup_groupCreator"));
         Assert.Equal("无", Label(Sect + "label_mygroup_groupBuff"));
 
         GameScene.Click(Sect + "btn_quitGroup");
-        GameScene.Click(Sect + "btn_quitGroup_yes");
+        GameScene.Click(Sect + "obj_panel_quitGroup/btn_quitGroup_yes");
         Until(() => Popped("你解散了宗门【" + account + "】") && Label(Sect + "label_mygroup_groupName") == "无");
 
         ClickRow(Sect, qingyun, "btn_join");
         Until(() => Popped("成功加入宗门【青云门】") && Label(Sect + "label_mygroup_groupName") == "青云门");
         Assert.Equal("lisi", Label(Sect + "label_mygroup_groupCreator"));
         GameScene.Click(Sect + "btn_refreshBuff");
-        GameScene.Click(Sect + "btn_refreshBuff_yes");
+        GameScene.Click(Sect + "obj_panel_refreshBuff/btn_refreshBuff_yes");
         Assert.True(Popped("只有宗门创始人才可以研究宗门增益"));
     }
 
@@ -255,18 +255,18 @@ public class SkillsTests
     public void SectFounderResearchesANewBuff()
     {
         Restart();
-        GameScene.Type(Root + "GameMenu_Panel/account_Input", "lisi");
-        GameScene.Type(Root + "GameMenu_Panel/password_Input", "123456");
-        GameScene.Click(Root + "GameMenu_Panel/btn_Login");
-        GameScene.Click(Root + "GameMenu_Panel/btn_server_1");
+        GameScene.Type(Root + "GameMenu_Panel/Obj_userInfo/account_Input", "lisi");
+        GameScene.Type(Root + "GameMenu_Panel/Obj_userInfo/password_Input", "123456");
+        GameScene.Click(Root + "GameMenu_Panel/Obj_userInfo/btn_Login");
+        GameScene.Click(Root + "GameMenu_Panel/Obj_serverInfo/btn_server_1");
         Until(() => Shown(Home));
         Open("btn_12_zongmen", Sect);
         string buff = Label(Sect + "label_mygroup_groupBuff");
         Assert.Equal("青云门", Label(Sect + "label_mygroup_groupName"));
         GameScene.Click(Sect + "btn_refreshBuff");
-        GameScene.Click(Sect + "btn_refreshBuff_yes");
+        GameScene.Click(Sect + "obj_panel_refreshBuff/btn_refreshBuff_yes");
         Until(() => Label(Sect + "label_mygroup_groupBuff") != buff);
         Assert.True(Popped("宗门增益研究成功：" + Label(Sect + "label_mygroup_groupBuff")));
-        Assert.Equal(Label(Sect + "label_mygroup_groupBuff"), Label(Sect + "label_refreshBuff_currentBuff"));
+        Assert.Equal(Label(Sect + "label_mygroup_groupBuff"), Label(Sect + "obj_panel_refreshBuff/label_refreshBuff_currentBuff"));
     }
 }

@@ -45,7 +45,8 @@ namespace UnityEngine
         {
             frame++;
             Time.time = (float)clock.Elapsed.TotalSeconds;
-            while (posted.TryDequeue(out var a)) Safely(a);
+            // Only what was posted before the frame began; what arrives during it waits for the next.
+            for (int n = posted.Count; n > 0 && posted.TryDequeue(out var a); n--) Safely(a);
             var all = behaviours.ToArray();
             foreach (var m in all)
                 if (m.onEnabled && !m.destroyed && !m.started) { m.started = true; Send(m, "Start"); }
