@@ -29,13 +29,13 @@ namespace BestHTTP.SocketIO
             io.OnConnected += (s, e) =>
             {
                 lock (gate) { if (closed) return; open = true; opened.TrySetResult(true); }
-                Post("connect", null);
+                Post("connect");
             };
-            io.OnDisconnected += (s, reason) => { if (SetClosed(false)) Post("disconnect", null, reason); };
-            io.OnError += (s, message) => { if (!IsClosed) Post("error", null, message); };
+            io.OnDisconnected += (s, reason) => { if (SetClosed(false)) Post("disconnect", reason); };
+            io.OnError += (s, message) => { if (!IsClosed) Post("error", message); };
             io.OnAny((name, ctx) =>
             {
-                if (!IsClosed) Post(name, ctx.RawText, ToArgs(ctx.RawText));
+                if (!IsClosed) Post(name, ToArgs(ctx.RawText));
                 return Task.CompletedTask;
             });
         }
@@ -84,9 +84,9 @@ namespace BestHTTP.SocketIO
             }
         }
 
-        internal void Post(string name, string payload, params object[] args)
+        internal void Post(string name, params object[] args)
         {
-            var packet = new Packet(name, payload);
+            var packet = new Packet();
             UnityEngine.EngineHost.Post(() =>
             {
                 if (name != "disconnect" && IsClosed) return; // Close() drops what had not run yet

@@ -9,13 +9,8 @@ namespace BestHTTP.SocketIO
 {
     public enum SocketIOEventTypes { Connect, Disconnect, Error }
 
-    /// <summary>What a callback gets besides its arguments: the event's name and its raw JSON text.</summary>
-    public sealed class Packet
-    {
-        public string EventName { get; }
-        public string Payload { get; }
-        public Packet(string eventName, string payload) { EventName = eventName; Payload = payload; }
-    }
+    /// <summary>What a callback gets besides its arguments; the scripts read nothing from it.</summary>
+    public sealed class Packet { }
 
     /// <summary>
     /// A socket.io connection to the URI's host and port; the URI's path is the socket.io path
@@ -36,7 +31,7 @@ namespace BestHTTP.SocketIO
             Task.Run(async () =>
             {
                 try { await io.ConnectAsync(cts.Token); }
-                catch (Exception e) { if (!cts.IsCancellationRequested) Socket.Post("error", null, e.Message); }
+                catch (Exception e) { if (!cts.IsCancellationRequested) Socket.Post("error", e.Message); }
             });
         }
 
@@ -45,7 +40,7 @@ namespace BestHTTP.SocketIO
         {
             if (cts.IsCancellationRequested) return;
             cts.Cancel();
-            if (Socket.SetClosed(true)) Socket.Post("disconnect", null, "io client disconnect");
+            if (Socket.SetClosed(true)) Socket.Post("disconnect", "io client disconnect");
             Task.Run(async () =>
             {
                 try { await io.DisconnectAsync(); } catch (Exception) { }

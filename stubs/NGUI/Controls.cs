@@ -1,6 +1,6 @@
 // Stand-in for NGUI's input controls (UIButton, UIInput, UIPopupList): no pointer or keyboard here;
-// the host calls UIButton.OnClick or sets UIInput.value / UIPopupList.value, which run the
-// EventDelegate lists as NGUI does.
+// the host calls UIButton.OnClick or sets UIInput.value, which run the EventDelegate lists as NGUI
+// does. No popup list opens here, so UIPopupList.current stays null.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +12,6 @@ public class UIButton : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     string mValue = "";
 
@@ -24,9 +23,7 @@ public class UIInput : MonoBehaviour
             value ??= "";
             if (mValue == value) return;
             mValue = value;
-            var before = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = before; }
+            EventDelegate.Execute(onChange);
         }
     }
     public string text { get => value; set => this.value = value; }
@@ -35,19 +32,5 @@ public class UIInput : MonoBehaviour
 public class UIPopupList : MonoBehaviour
 {
     public static UIPopupList current;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    string mValue;
-
-    public string value
-    {
-        get => mValue;
-        set
-        {
-            if (mValue == value) return;
-            mValue = value;
-            var before = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = before; }
-        }
-    }
+    public string value { get; }
 }

@@ -11,7 +11,6 @@ public class EventDelegate
     public MonoBehaviour target;
     public string methodName;
 
-    public EventDelegate() { }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
     public bool isValid => target != null && !string.IsNullOrEmpty(methodName);

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition): nothing animates here, so
-// PlayForward jumps to `to` and ResetToBeginning goes back to `from`.
+// PlayForward jumps to `to` and ResetToBeginning goes back to `from`; nothing is drawn, so TweenAlpha
+// has no alpha to set.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -11,8 +12,7 @@ public abstract class UITweener : MonoBehaviour
 
 public class TweenAlpha : UITweener
 {
-    public float from = 1, to = 1, value = 1;
-    protected override void Sample(bool atEnd) => value = atEnd ? to : from;
+    protected override void Sample(bool atEnd) { }
 }
 
 public class TweenPosition : UITweener

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's widgets (UIWidget, UILabel, UITexture, UIPanel, UISpriteAnimation): nothing is
-// drawn here; each keeps the values the scripts set and read.
+// drawn or animated here; each keeps the values the scripts set and read.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour { }
@@ -22,8 +22,6 @@ public class UIPanel : MonoBehaviour
 public class UISpriteAnimation : MonoBehaviour
 {
     public string namePrefix = "";
-    bool playing;
-    public bool isPlaying => playing;
-    public void Play() => playing = true;
-    public void Pause() => playing = false;
+    public void Play() { }
+    public void Pause() { }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
             => Debug.Log(GetType().Name + "." + what + " " + method + " (" + className + ")"
                          + (args.Length > 0 ? " " + string.Join(", ", args.Select(a => a ?? "null")) : ""));
 
-        public void Call(string methodName, params object[] args) => Note("Call", methodName, args);
         public void CallStatic(string methodName, params object[] args) => Note("CallStatic", methodName, args);
         public T GetStatic<T>(string fieldName) { Note("GetStatic", fieldName, new object[0]); return default; }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's AudioSource and AudioClip: no audio device here. Play records the clip and
-// isPlaying stays true for the clip's length (or for good when looping).
+// isPlaying stays true for the clip's length.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -11,17 +11,15 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
-        public bool loop, mute;
+        public bool mute;
         float playedAt = float.NegativeInfinity, playLength;
 
-        public bool isPlaying => playLength > 0 && (loop || Time.time < playedAt + playLength);
+        public bool isPlaying => Time.time < playedAt + playLength;
         public void Play()
         {
             if (clip == null) return;
             playedAt = Time.time;
             playLength = clip.length;
         }
-        public void Stop() => playLength = 0;
     }
 }

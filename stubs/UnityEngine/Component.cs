@@ -35,7 +35,6 @@ namespace UnityEngine
             get => on;
             set { if (on == value) return; on = value; if (this is MonoBehaviour m && go != null) EngineHost.RefreshOne(m); }
         }
-        public bool isActiveAndEnabled => on && go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -43,9 +42,6 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, onEnabled, started;
 
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => EngineHost.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => EngineHost.CancelInvokes(this, methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
-        public static void print(object message) => Debug.Log(message);
     }
 }

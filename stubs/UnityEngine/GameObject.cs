@@ -11,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> comps = new List<Component>();
         [NonSerialized] readonly Transform tr;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;

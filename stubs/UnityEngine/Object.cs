@@ -28,14 +28,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => EngineHost.QueueDestroy(obj);
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => Instantiate(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => Instantiate(original, parent, position, rotation);
-
-        static T Instantiate<T>(T original, Transform parent, Vector3? position, Quaternion? rotation) where T : Object
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = original as GameObject ?? (original as Component)?.gameObject;
@@ -45,9 +38,8 @@ namespace UnityEngine
             root.name = src.name + "(Clone)";
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component oc) CopyFields(oc, pair.Value, oc.GetType(), map);
-            if (parent != null) root.transform.SetParentRaw(parent);
-            if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
+            root.transform.position = position;
+            root.transform.rotation = rotation;
             EngineHost.Refresh(root);
             return (T)map[original];
         }

@@ -73,18 +73,5 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Get(s => s.ints, key, defaultValue);
         public static float GetFloat(string key, float defaultValue = 0) => Get(s => s.floats, key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(s => s.strings, key, defaultValue);
-
-        public static bool HasKey(string key)
-        {
-            lock (gate) { var s = Data; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (gate) { var s = Data; s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key); Write(); }
-        }
-
-        public static void DeleteAll() { lock (gate) { store = new Store(); Write(); } }
-        public static void Save() { lock (gate) Write(); }
     }
 }

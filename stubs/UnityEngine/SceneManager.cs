@@ -5,6 +5,5 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static void LoadSceneAsync(string sceneName) => EngineHost.RequestScene(sceneName);
-        public static void LoadScene(string sceneName) => EngineHost.RequestScene(sceneName);
     }
 }

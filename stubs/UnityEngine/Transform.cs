@@ -18,15 +18,13 @@ namespace UnityEngine
         public Transform parent
         {
             get => par;
-            set => SetParent(value);
-        }
-
-        public void SetParent(Transform value, bool worldPositionStays = true)
-        {
-            var world = position;
-            SetParentRaw(value);
-            if (worldPositionStays) position = world;
-            EngineHost.Refresh(gameObject);
+            set
+            {
+                var world = position;
+                SetParentRaw(value);
+                position = world;
+                EngineHost.Refresh(gameObject);
+            }
         }
 
         internal void SetParentRaw(Transform value)

@@ -10,14 +10,12 @@ namespace UnityEngine
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool done;
-        public string url { get; }
         public string text { get; private set; } = "";
         public string error { get; private set; }
         public bool isDone => done;
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(async () =>
             {
                 try
