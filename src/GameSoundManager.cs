@@ -4,7 +4,7 @@ using UnityEngine;
  * 音效，经场景中的 GameMusicManager.PlaySound(index) 播放
  * audios_music 中的编号（背景音乐从 9 开始）：
  *   0 按钮，1 页签/关闭，2 点击，3 我方普攻，4 敌方普攻，5 任务/邮件奖励，6 战斗掉落，7 技能
- * 声音关闭（GetSoundStatus() == 1）时不播放；找不到管理器或音效时什么也不做
+ * 声音关闭（GetSoundStatus() == 1）时不播放；该编号没有音效时什么也不做
  */
 public static class GameSoundManager {
 
@@ -69,28 +69,15 @@ public static class GameSoundManager {
 
     private static void PlaySound(int index)
     {
-        try
+        if (GameDataManager.GetSoundStatus() != 0)
         {
-            if (GameDataManager.GetSoundStatus() != 0)
-            {
-                return;
-            }
-            GameObject obj = GameObject.Find("GameMusicManager");
-            if (obj == null)
-            {
-                return;
-            }
-            GameMusicManager musicManager = obj.GetComponent<GameMusicManager>();
-            if (musicManager == null || musicManager.audios_music == null
-                || index >= musicManager.audios_music.Length || musicManager.audios_music[index] == null)
-            {
-                return;
-            }
-            musicManager.PlaySound(index);
+            return;
         }
-        catch (System.Exception)
+        GameMusicManager musicManager = GameObject.Find("GameMusicManager").GetComponent<GameMusicManager>();
+        if (index >= musicManager.audios_music.Length || musicManager.audios_music[index] == null)
         {
-            // 音效失败不能影响按钮和战斗
+            return;
         }
+        musicManager.PlaySound(index);
     }
 }
