@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -37,6 +38,9 @@ public class LoginTests
 
         Restart();
         Assert.Equal(account, GameScene.At(Menu + "account_Input").GetComponent<UIInput>().value);
+        string prefs = File.ReadAllText(Path.Combine(PlayerPrefs.Folder, "playerprefs.json"));
+        Assert.DoesNotContain(account, prefs);
+        Assert.DoesNotContain("\"pw\"", prefs);
         GameScene.Click(Menu + "btn_Login");
         GameScene.Click(Menu + "btn_server_1");
         Until(() => Active("UI Root/Panel_ui_2_Battle(Clone)"));
