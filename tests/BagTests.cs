@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -281,27 +280,6 @@ public class BagTests
         Click(Gear + "btn_gear_1");
         Click(Gear + "btn_chosenGear_detail_xiezai");
         Until(() => Active(Gear + "obj_none_1") && Label(Gear + "label_gongji") == "22");
-    }
-
-    [Fact]
-    public void VipLevelAfterARecharge()
-    {
-        Register();
-        OpenGear();
-        using HttpClient http = new HttpClient();
-        http.PostAsync("http://localhost:3001/test/accept-chongzhi", null).Wait();
-        try
-        {
-            Click(Gear + "btn_chongzhi");
-            Click(Gear + "btn_chongzhi_1");
-            Until(() => Popped("充值成功") && Active(Gear + "btn_vip") && Label(Gear + "label_diamondNum") == "138");
-        }
-        finally { http.PostAsync("http://localhost:3001/test/refuse-chongzhi", null).Wait(); }
-        Click(Gear + "btn_vip");
-        Assert.True(Active(Gear + "obj_vip"));
-        Assert.Equal("[00bfff]贵族1", Label(Gear + "label_vipLevel_1"));
-        Assert.Equal("[ff0000]贵族2", Label(Gear + "label_vipLevel_2"));
-        Assert.Equal("还有[ff0000]62[ffffff]点数达到[ff0000]贵族2", Label(Gear + "label_vip_info"));
     }
 
     [Fact]

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -20,16 +20,21 @@ public sealed class GameFixture : IDisposable
     {
         string root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Game.csproj"))) root = Path.GetDirectoryName(root);
-        server = Process.Start(new ProcessStartInfo("node", Path.Combine(root, "stubs/game-server/server.js")) { RedirectStandardOutput = true });
-        server.OutputDataReceived += (s, e) => { };
+        ManualResetEventSlim listening = new ManualResetEventSlim();
+        StringBuilder errors = new StringBuilder();
+        server = Process.Start(new ProcessStartInfo("node", Path.Combine(root, "stubs/game-server/server.js")) { RedirectStandardOutput = true, RedirectStandardError = true });
+        server.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("stand-in game server on")) listening.Set(); };
+        server.ErrorDataReceived += (s, e) => errors.AppendLine(e.Data);
         server.BeginOutputReadLine();
-        using (HttpClient http = new HttpClient())
+        server.BeginErrorReadLine();
+        for (int i = 0; !listening.Wait(100); i++)
         {
-            for (int i = 0; ; i++)
+            if (server.HasExited)
             {
-                try { http.GetStringAsync("http://localhost:3001/").Wait(); break; }
-                catch (Exception) when (i < 100) { Thread.Sleep(100); }
+                server.WaitForExit();
+                throw new InvalidOperationException("The stand-in game server exited before it listened (is port 3001 taken?):\n" + errors);
             }
+            if (i == 100) throw new TimeoutException("The stand-in game server did not listen within 10 s.");
         }
         PlayerPrefs.Folder = Directory.CreateTempSubdirectory("game-prefs").FullName;
         GameWWWManager.serverHost = "localhost";

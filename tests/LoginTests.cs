@@ -92,6 +92,23 @@ public class LoginTests
     }
 
     [Fact]
+    public void AClickPlaysItsSoundOnlyWhileSoundIsOn()
+    {
+        Restart();
+        GameMusicManager manager = GameScene.At("UI Root/GameMusicManager").GetComponent<GameMusicManager>();
+        AudioSource source = manager.GetComponent<AudioSource>();
+        AudioClip silence = new AudioClip("silence");
+        manager.enabled = false;   // the playlist would move on by itself
+        source.clip = silence;
+        GameScene.Click(Menu + "btn_soundSwitch");   // sound on: the button sound (0), then sound off
+        Assert.Same(manager.audios_music[0], source.clip);
+        source.clip = silence;
+        GameScene.Click(Menu + "btn_soundSwitch");   // sound off: no sound, then sound on
+        Assert.Same(silence, source.clip);
+        manager.enabled = true;
+    }
+
+    [Fact]
     public void MusicPlaylistMovesOnAfterEachClip()
     {
         Restart();

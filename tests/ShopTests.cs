@@ -233,6 +233,7 @@ public class ShopTests
             Until(() => Label(Gear + "label_diamondNum") == "258");
             GameScene.Click(Gear + "btn_vip");
             Assert.Equal("[00bfff]贵族3", Label(Gear + "label_vipLevel_1"));
+            Assert.Equal("[ff0000]贵族4", Label(Gear + "label_vipLevel_2"));
             Assert.Equal("还有[ff0000]142[ffffff]点数达到[ff0000]贵族4", Label(Gear + "label_vip_info"));
         }
         finally
