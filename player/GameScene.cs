@@ -285,7 +285,7 @@ public static class GameScene
     /// </summary>
     public static GameObject At(string path)
     {
-        string[] parts = path.Split('/');
+        string[] parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
         foreach (GameObject root in EngineHost.Roots)
         {
             if (root.name != parts[0]) continue;

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -37,6 +38,9 @@ public class LoginTests
 
         Restart();
         Assert.Equal(account, GameScene.At(Menu + "Obj_userInfo/account_Input").GetComponent<UIInput>().value);
+        string prefs = File.ReadAllText(Path.Combine(PlayerPrefs.Folder, "playerprefs.json"));
+        Assert.DoesNotContain(account, prefs);
+        Assert.DoesNotContain("\"pw\"", prefs);
         GameScene.Click(Menu + "Obj_userInfo/btn_Login");
         GameScene.Click(Menu + "Obj_serverInfo/btn_server_1");
         Until(() => Active("UI Root/Panel_ui_2_Battle(Clone)"));
@@ -48,6 +52,7 @@ public class LoginTests
     {
         GameDataManager.SetUserId("");
         OpenServerList("a", "a", "btn_Register");
+        GameScene.Click(Menu + "Obj_serverInfo/btn_serverUIClose");
         GameScene.Type(Menu + "Obj_userInfo/account_Input", "");
         GameScene.Type(Menu + "Obj_userInfo/password_Input", "");
         Restart();
@@ -67,10 +72,6 @@ public class LoginTests
     public void CloseServerScreenAndSwitchMusicAndSound()
     {
         OpenServerList("switch", "pw", "btn_Register");
-        GameScene.Click(Menu + "Obj_serverInfo/btn_serverUIClose");
-        Assert.False(Active(Menu + "Obj_serverInfo"));
-        Assert.True(Active(Menu + "Obj_userInfo"));
-
         AudioSource music = GameScene.At("UI Root/GameMusicManager").GetComponent<AudioSource>();
         int musicStatus = GameDataManager.GetMusicStatus();
         GameScene.Click(Menu + "Obj_serverInfo/btn_musicSwitch");
@@ -81,10 +82,31 @@ public class LoginTests
         int soundStatus = GameDataManager.GetSoundStatus();
         GameScene.Click(Menu + "Obj_serverInfo/btn_soundSwitch");
         Assert.Equal(1 - soundStatus, GameDataManager.GetSoundStatus());
-        Restart();
+        GameScene.Click(Menu + "Obj_serverInfo/btn_serverUIClose");
+        Assert.False(Active(Menu + "Obj_serverInfo"));
+        Assert.True(Active(Menu + "Obj_userInfo"));
+
+        OpenServerList("switch", "pw", "btn_Register");   // the game starts again
         Assert.Equal(1 - soundStatus, GameDataManager.GetSoundStatus());
         GameScene.Click(Menu + "Obj_serverInfo/btn_soundSwitch");
         GameScene.Click(Menu + "Obj_serverInfo/btn_musicSwitch");
+    }
+
+    [Fact]
+    public void AClickPlaysItsSoundOnlyWhileSoundIsOn()
+    {
+        OpenServerList("sound", "pw", "btn_Register");
+        GameMusicManager manager = GameScene.At("UI Root/GameMusicManager").GetComponent<GameMusicManager>();
+        AudioSource source = manager.GetComponent<AudioSource>();
+        AudioClip silence = new AudioClip("silence");
+        manager.enabled = false;   // the playlist would move on by itself
+        source.clip = silence;
+        GameScene.Click(Menu + "Obj_serverInfo/btn_soundSwitch");   // sound on: the button sound (0), then sound off
+        Assert.Same(manager.audios_music[0], source.clip);
+        source.clip = silence;
+        GameScene.Click(Menu + "Obj_serverInfo/btn_soundSwitch");   // sound off: no sound, then sound on
+        Assert.Same(silence, source.clip);
+        manager.enabled = true;
     }
 
     [Fact]

@@ -83,7 +83,6 @@ public class MainMenuTests
         GameScene.Click("UI Root/GamePlay_Panel/btn_3_package");
         Until(() => Active("UI Root/Panel_ui_3_package(Clone)") && !Active(Stats));
         GameScene.Click("UI Root/GamePlay_Panel/btn_13_mainMenu");
-        Until(() => !Active("UI Root/Panel_ui_3_package(Clone)"));
-        Assert.True(Active(Stats));
+        Until(() => !Active("UI Root/Panel_ui_3_package(Clone)") && Active(Stats));
     }
 }

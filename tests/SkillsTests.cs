@@ -158,7 +158,6 @@ public class SkillsTests
         Until(() => Label(Rank + "label_title") == "等级排行榜");
         ClickRow(Rank, 0, "btn_check");   // wangwu wears only a belt; lisi, first by power, has none
         Assert.Equal("wangwu", Label(Rank + "obj_playerDetail/label_playerDetail_name"));
-        GameScene.Click(Rank + "obj_playerDetail/obj_gearDetail/btn_gearDetail_close");
         GameScene.Click(Rank + "obj_playerDetail/btn_playerDetail_weapon_1");
         Assert.False(Active(Rank + "obj_playerDetail/obj_gearDetail"));
         GameScene.Click(Rank + "obj_playerDetail/btn_playerDetail_weapon_4");
@@ -211,7 +210,7 @@ public class SkillsTests
 
         GameScene.Type(Draw + "priceInput", "30");
         GameScene.Click(Draw + "btn_chouzb");
-        Until(() => Label(Draw + "obj_zhuangbei/label_story") != "");
+        Until(() => Active(Draw + "obj_zhuangbei"));
         Assert.Contains("30元宝盘缠", Label(Draw + "obj_zhuangbei/label_story"));
         Assert.Equal("70", Label(Draw + "label_yuanBaoNum"));
         Assert.NotEqual("", Label(Draw + "obj_zhuangbei/label_zhuangbei_name"));
@@ -267,6 +266,7 @@ public class SkillsTests
         GameScene.Click(Sect + "obj_panel_refreshBuff/btn_refreshBuff_yes");
         Until(() => Label(Sect + "label_mygroup_groupBuff") != buff);
         Assert.True(Popped("宗门增益研究成功：" + Label(Sect + "label_mygroup_groupBuff")));
+        GameScene.Click(Sect + "btn_refreshBuff");
         Assert.Equal(Label(Sect + "label_mygroup_groupBuff"), Label(Sect + "obj_panel_refreshBuff/label_refreshBuff_currentBuff"));
     }
 }

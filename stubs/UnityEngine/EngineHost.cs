@@ -164,9 +164,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour m, string method, float time)
             => invokes.Add(new Invocation { target = m, method = method, due = Time.time + time, frame = frame });
 
-        internal static void CancelInvokes(MonoBehaviour m, string method)
-            => invokes.RemoveAll(i => i.target == (object)m && (method == null || i.method == method));
-
         internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator routine)
         {
             if (routine == null) throw new ArgumentNullException(nameof(routine));
