@@ -22,18 +22,17 @@ public class Buluo_News_Label : MonoBehaviour {
 
     public static void AddText(string text)
     {
-        if (!Panel_ui_2_Battle.isShowBattleNews && !Panel_ui_11_PVP.isShowBattleNews && !Panel_ui_14_kuangBattle.isShowBattleNews)
-        {
-            ClearText();
-            return;
-        }
-
         if (newsLabel == null)
         {
             newsLabel = GameObject.Find("Buluo_News_Label").GetComponent<UILabel>();
         }
         if (newsLabel == null)
         {
+            return;
+        }
+        if (!Panel_ui_2_Battle.isShowBattleNews && !Panel_ui_11_PVP.isShowBattleNews && !Panel_ui_14_kuangBattle.isShowBattleNews)
+        {
+            ClearText();
             return;
         }
         int MaxLength = 6000;

@@ -46,7 +46,7 @@ public class GameWWWManager : MonoBehaviour {
 			else if(jsonStr_eleStrList[0] == "port"){
 				port = int.Parse(jsonStr_eleStrList[1]);
 			}else if(jsonStr_eleStrList[0] == "name"){
-				name = jsonStr_eleStrList[1]+":"+jsonStr_eleStrList[2];
+				name = jsonStr_element.Substring(jsonStr_element.IndexOf(':') + 1);
 			}else if(jsonStr_eleStrList[0] == "updatetime") {
 				GameData_serverName gameData_serverName_Temp = new GameData_serverName();
 				gameData_serverName_Temp.id = ID;
@@ -104,6 +104,7 @@ public class GameWWWManager : MonoBehaviour {
 	public static void Order_registerOrLogin(string str_account,string str_password,int mode){//mode==0:login   ; mode==1:register
 			ShowServerBlock();
 
+			if (Manager != null) Manager.Close();
 			Manager = new SocketManager(new Uri(GameMenuManager.str_serverName));
 				//io.on
 			Manager.Socket.On(SocketIOEventTypes.Connect, new SocketIOCallback((BestHTTP.SocketIO.Socket s, Packet p, object[] a) =>
@@ -616,8 +617,8 @@ public class GameWWWManager : MonoBehaviour {
 			GameDataManager.gameData_getMap = new List<GameData_getMap>(); //R.
 			for(int counter = 0;counter < data.Count;counter ++){
 				GameData_getMap gameData_getMap_Temp = new GameData_getMap();//R.
+				gameData_getMap_Temp.guai = new List<GameData_getMap_guai>(); //R.
 				foreach(var item in (data[counter] as Dictionary<string, object>)){
-					gameData_getMap_Temp.guai = new List<GameData_getMap_guai>(); //R.
 					if(item.Key == "ID"){
 						gameData_getMap_Temp.id = Convert.ToInt32(item.Value);
 					}else if(item.Key == "name"){

@@ -335,8 +335,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
         string str = "";
         int index1 = 0;
         int index2 = 0;
-        // index1 counts the equipment block as one entry whatever its size, while index2 counts
-        // each item, so _count is 1 plus the item count.
+        // index1 counts each piece of equipment and index2 each item, so _count is the line count.
         if (GameDataManager.gameData_daguai.jiangli.zb != null && GameDataManager.gameData_daguai.jiangli.zb.Count>0)
         {
             for (int i = 0; i < GameDataManager.gameData_daguai.jiangli.zb.Count; i++)
@@ -350,8 +349,8 @@ public class Panel_ui_11_PVP : MonoBehaviour {
                 {
                     str = str + "\r\n";
                 }
+                index1++;
             }
-            index1++;
         }
 
         if (GameDataManager.gameData_daguai.jiangli.daoju != null && GameDataManager.gameData_daguai.jiangli.daoju.Count > 0)

@@ -341,9 +341,8 @@ public class Panel_ui_5_skill : MonoBehaviour
 
     #region btn_chosenSkill
     /// <summary>
-    /// mIndex is the row's index into gameData_getSkills. It goes into the first empty slot, or
-    /// into the slot that already holds it, so equipping twice does not duplicate; only the earlier
-    /// of the two matches wins.
+    /// mIndex is the row's index into gameData_getSkills. It goes into the slot that already holds
+    /// it, or else into the first empty slot, so equipping twice does not duplicate.
     /// </summary>
     public void ClickBtn_chosenSkill(int mIndex)
     {
@@ -358,7 +357,7 @@ public class Panel_ui_5_skill : MonoBehaviour
         {
             for (int i = 0; i < chosenID.Length; i++)
             {
-                if (chosenID[i] < 0 || mIndex == chosenID[i])//空栏位或者是已装备栏
+                if ((chosenID[i] < 0 && System.Array.IndexOf(chosenID, mIndex) < 0) || mIndex == chosenID[i])//空栏位或者是已装备栏
                 {
                     chosenID[i] = mIndex;
                     break;

@@ -483,7 +483,7 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 	void ClickBtn_skip()
 	{
 		GameSoundManager.playBtn ();
-		if (!isSkipBtnClicked) {
+		if (!isSkipBtnClicked && GameDataManager.gameData_fuben.zhandou != null) {
 			// Jumping the cursor to the end makes the next BattleProcess step set the win or loss
 			// result instead of playing rounds.
 			round_current = GameDataManager.gameData_fuben.zhandou.Count;

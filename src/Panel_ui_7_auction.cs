@@ -271,6 +271,9 @@ public class Panel_ui_7_auction : MonoBehaviour {
             string iconname = GameDataManager.gameData_getmarket_me[index].tu;
             Texture texture = Resources.Load<Texture>("UI/Textures_icon/" + iconname);
             texture_packageElementDetail_icon.mainTexture = texture;
+            label_packageElementDetail_iconName.text = GameDataManager.gameData_getmarket_me[index].name;
+            label_packageElementDetail_iconName.gameObject.SetActive(texture == null);
+            texture_packageElementDetail_icon.gameObject.SetActive(texture != null);
         }
 
     }

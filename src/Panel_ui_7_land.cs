@@ -69,7 +69,7 @@ public class Panel_ui_7_land : MonoBehaviour {
     public void SetInfo(int index) {
         mIndex = index;
 
-        label_gold.text = "拥有元宝: " + 1000;
+        label_gold.text = "拥有金币: " + 1000;
         label_diamond.text = "拥有元宝: " + 1000;
     }
 

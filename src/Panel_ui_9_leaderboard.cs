@@ -585,11 +585,12 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 		}
 		else if (mType == 1)
 		{
-			// Unlike the type 0 branch, this branch does not set the icon name label or switch
-			// between icon and name.
 			string tu = GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].tu;
 			Texture weaponIcon = Resources.Load <Texture>("UI/Textures_icon/"+tu);
 			texture_gearDetail_weaponIcon.mainTexture = weaponIcon;
+			label_gearDetail_iconName.text = GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].name;
+			label_gearDetail_iconName.gameObject.SetActive(weaponIcon == null);
+			texture_gearDetail_weaponIcon.gameObject.SetActive(weaponIcon != null);
 			
 			label_gearDetail_type.text = GameTextManager.gearTypeName[GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].buwei ];
 			label_gearDetail_needLevel.text = GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].needlv.ToString();

@@ -17,7 +17,7 @@ public class UIRootManager : MonoBehaviour
 
         // The instance is made once, but uiRoot is set only then, so if the scene is reloaded the
         // stored root can point at a destroyed object.
-        if (Instance == null)
+        if ((object)Instance == null)
         {
 
             uiRoot = GameObject.Find("UI Root");

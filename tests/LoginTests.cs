@@ -23,6 +23,7 @@ public class LoginTests
         Assert.True(Active(Menu + "Obj_serverInfo"));
         Assert.Equal("西镇:一区", Label(Menu + "Obj_serverInfo/label_server_1"));
         Assert.Equal("东城:二区", Label(Menu + "Obj_serverInfo/label_server_2"));
+        Assert.Equal("南山", Label(Menu + "Obj_serverInfo/label_server_3"));   // a name without ':'
         Assert.False(Active(Menu + "Obj_serverInfo/label_server_10"));
     }
 

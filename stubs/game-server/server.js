@@ -23,6 +23,7 @@ const stamp = d => `${d.getFullYear()}-${pad(d.getMonth() + 1)}-${pad(d.getDate(
 const SERVERS = [
   { ID: 1, name: '西镇:一区', port: PORT, updatetime: stamp(new Date()) },
   { ID: 2, name: '东城:二区', port: PORT, updatetime: stamp(new Date()) },
+  { ID: 3, name: '南山', port: PORT, updatetime: stamp(new Date()) },
 ];
 
 const STAT_NAMES = { wuli: '武力', minjie: '敏捷', dingli: '定力', tizhi: '体质', gongji: '攻击', mingzhong: '命中',
@@ -355,8 +356,8 @@ on('getrolestatus', (d, s, r) => send(s, 'updateroleinfo', { data: roleInfo(r) }
 on('getpercent', (d, s, r) => send(s, 'getpercentRes', { data: Math.min(100, Math.floor(r.exp * 100 / expNeed(r.lv))) }));
 
 // ---- maps, monsters, fights
-on('getmap', (d, s) => send(s, 'getmapRes', { data: MAPS.map(m => ({ ...m, guai: MONSTERS.filter(g => g.map === m.ID)
-  .map(g => ({ id: g.id, name: g.name, tu: g.tu, map: g.map, lv: g.lv, hp: g.hp, exp: g.exp })) })) }));  // guai stays the last key
+on('getmap', (d, s) => send(s, 'getmapRes', { data: MAPS.map(m => ({ guai: MONSTERS.filter(g => g.map === m.ID)
+  .map(g => ({ id: g.id, name: g.name, tu: g.tu, map: g.map, lv: g.lv, hp: g.hp, exp: g.exp })), ...m })) }));
 on('daguai', (d, s, r) => {
   const gid = int(d.guaiid);
   if (gid <= -3 && gid >= -8) return attackMine(s, r, gid);
