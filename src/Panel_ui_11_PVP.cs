@@ -60,7 +60,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
 
     private int totalNum = 2;//血和蓝
 
-    private Vector3[] hitEffectPotion;//伤害数字
+    private Vector3[] hitEffectPosition;//伤害数字
 
     /// <summary>
     /// Delay in seconds between replayed entries and before the result check; a 10-entry duel
@@ -105,7 +105,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
         // pop-up all check for it.
         GamePlay_Panel.currentIndex = 10;
 
-        SetPotionNum();
+        SetHitEffectPositions();
 
         // NGUI EventDelegate binds by method name, so renaming a ClickBtn_* method silently breaks
         // its button.
@@ -278,19 +278,19 @@ public class Panel_ui_11_PVP : MonoBehaviour {
             round_current = 0;
 
             int mapId = GameDataManager.GetMapId_daguai();
-            int index1 = 0;
-            // index1 stays 0 when no monster id matches, so the first entry of the map is used;
+            int guaiIndex = 0;
+            // guaiIndex stays 0 when no monster id matches, so the first entry of the map is used;
             // the last match wins when ids repeat.
             for (int i = 0; i < GameDataManager.gameData_getMap[mapId].guai.Count; i++)
             {
                 if (GameDataManager.gameData_getMap[mapId].guai[i].id == GameDataManager.GetGuaiId_daguai())
                 {
-                    index1 = i;
+                    guaiIndex = i;
                 }
             }
 
             mapNameStr = GameDataManager.gameData_getMap[mapId].name;
-            GameData_getMap_guai currentGuai = GameDataManager.gameData_getMap[mapId].guai[index1];
+            GameData_getMap_guai currentGuai = GameDataManager.gameData_getMap[mapId].guai[guaiIndex];
             mapName.text = "竞技场";
         }
         else if (GameDataManager.gameData_daguai.success)//区域有玩家
@@ -301,18 +301,18 @@ public class Panel_ui_11_PVP : MonoBehaviour {
             isShowBattleNews = true;
             
             int mapId = GameDataManager.GetMapId_daguai();
-            int index1 = 0;
+            int guaiIndex = 0;
             for (int i = 0; i < GameDataManager.gameData_getMap[mapId].guai.Count; i++)
             {
                 if (GameDataManager.gameData_getMap[mapId].guai[i].id == GameDataManager.GetGuaiId_daguai())
                 {
-                    index1 = i;
+                    guaiIndex = i;
                     mapGuaiId_current = GameDataManager.gameData_getMap[mapId].guai[i].id;
                 }
             }
 
             mapNameStr = GameDataManager.gameData_getMap[mapId].name;
-            GameData_getMap_guai currentGuai = GameDataManager.gameData_getMap[mapId].guai[index1];
+            GameData_getMap_guai currentGuai = GameDataManager.gameData_getMap[mapId].guai[guaiIndex];
             mapName.text = "竞技场";
 
 
@@ -333,9 +333,9 @@ public class Panel_ui_11_PVP : MonoBehaviour {
     private void ShowRewardPopUI()
     {
         string str = "";
-        int index1 = 0;
-        int index2 = 0;
-        // index1 counts each piece of equipment and index2 each item, so _count is the line count.
+        int gearCount = 0;
+        int itemCount = 0;
+        // gearCount counts each piece of equipment and itemCount each item, so _count is the line count.
         if (GameDataManager.gameData_daguai.jiangli.zb != null && GameDataManager.gameData_daguai.jiangli.zb.Count>0)
         {
             for (int i = 0; i < GameDataManager.gameData_daguai.jiangli.zb.Count; i++)
@@ -349,7 +349,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
                 {
                     str = str + "\r\n";
                 }
-                index1++;
+                gearCount++;
             }
         }
 
@@ -357,7 +357,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
         {
             // Adds the line break between the equipment block and the item block only when both
             // are present.
-            if (index1 > 0)
+            if (gearCount > 0)
                 str = str + "\r\n";
 
             for (int i = 0; i < GameDataManager.gameData_daguai.jiangli.daoju.Count; i++)
@@ -368,10 +368,10 @@ public class Panel_ui_11_PVP : MonoBehaviour {
                 {
                     str += "\r\n";
                 }
-                index2++;
+                itemCount++;
             }
         }
-        int _count = index1 + index2;
+        int _count = gearCount + itemCount;
         if (_count > 0)
         {
 
@@ -499,43 +499,43 @@ public class Panel_ui_11_PVP : MonoBehaviour {
                     //战斗没有结束，继续战斗过程
                     int roundNum = round_current / 2 + 1;//回合数
 
-                    int a = GameDataManager.gameData_daguai.zhandou [round_current].g_hp;
-                    int b = GameDataManager.gameData_daguai.zhandou [round_current].g_mp;
+                    int meHp = GameDataManager.gameData_daguai.zhandou [round_current].g_hp;
+                    int meMp = GameDataManager.gameData_daguai.zhandou [round_current].g_mp;
 
-                    int c = GameDataManager.gameData_daguai.zhandou [round_current].u_hp;
-                    int d = GameDataManager.gameData_daguai.zhandou [round_current].u_mp;
+                    int enemyHp = GameDataManager.gameData_daguai.zhandou [round_current].u_hp;
+                    int enemyMp = GameDataManager.gameData_daguai.zhandou [round_current].u_mp;
 
                     // The g_ values fill the player's bars and the u_ values the opponent's, so
                     // the init_me maxima pair with g and init_guai with u.
-                    int maxA = GameDataManager.gameData_daguai.init_me_hp;
-                    int maxB = GameDataManager.gameData_daguai.init_me_mp;
-                    int maxC = GameDataManager.gameData_daguai.init_guai_hp;
-                    int maxD = GameDataManager.gameData_daguai.init_guai_mp;
+                    int meMaxHp = GameDataManager.gameData_daguai.init_me_hp;
+                    int meMaxMp = GameDataManager.gameData_daguai.init_me_mp;
+                    int enemyMaxHp = GameDataManager.gameData_daguai.init_guai_hp;
+                    int enemyMaxMp = GameDataManager.gameData_daguai.init_guai_mp;
 
 
                     //防止数据越界
-                    if (a < 0)
-                        a = 0;
-                    if (b < 0)
-                        b = 0;
-                    if (a > maxA)
-                        maxA = a;
-                    if (b > maxB)
-                        maxB = b;
+                    if (meHp < 0)
+                        meHp = 0;
+                    if (meMp < 0)
+                        meMp = 0;
+                    if (meHp > meMaxHp)
+                        meMaxHp = meHp;
+                    if (meMp > meMaxMp)
+                        meMaxMp = meMp;
 
-                    if (c < 0)
-                        c = 0;
-                    if (d < 0)
-                        d = 0;
-                    if (c > maxC)
-                        maxC = c;
-                    if (d > maxD)
-                        maxD = d;
+                    if (enemyHp < 0)
+                        enemyHp = 0;
+                    if (enemyMp < 0)
+                        enemyMp = 0;
+                    if (enemyHp > enemyMaxHp)
+                        enemyMaxHp = enemyHp;
+                    if (enemyMp > enemyMaxMp)
+                        enemyMaxMp = enemyMp;
 
-                    me_health_bar.localScale = new Vector3((float)a / maxA, 1, 1);
-                    me_mana_bar.localScale = new Vector3((float)b / maxB, 1, 1);
-                    enemy_health_bar.localScale = new Vector3((float)c / maxC, 1, 1);
-                    enemy_mana_bar.localScale = new Vector3((float)d / maxD, 1, 1);
+                    me_health_bar.localScale = new Vector3((float)meHp / meMaxHp, 1, 1);
+                    me_mana_bar.localScale = new Vector3((float)meMp / meMaxMp, 1, 1);
+                    enemy_health_bar.localScale = new Vector3((float)enemyHp / enemyMaxHp, 1, 1);
+                    enemy_mana_bar.localScale = new Vector3((float)enemyMp / enemyMaxMp, 1, 1);
 
                     //日志提示
                     string meName = GameDataManager.GetUserAccount();
@@ -674,7 +674,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
         // Called before round_current is incremented, so it reads the current entry's damage.
         if (index == 1)
         {
-            SetPotionNum();
+            SetHitEffectPositions();
            
             if (GameDataManager.gameData_daguai.zhandou != null)
             {
@@ -682,30 +682,30 @@ public class Panel_ui_11_PVP : MonoBehaviour {
                 {
                     int shanghai = GameDataManager.gameData_daguai.zhandou[round_current].shanghai;
                     if(GamePlay_Panel.currentIndex == 10)
-                        GamePlay_Panel.ShowPopInfoNum("-" + shanghai, hitEffectPotion[0]);
+                        GamePlay_Panel.ShowPopInfoNum("-" + shanghai, hitEffectPosition[0]);
                 }
             }
         }
         else if(index == 0)
         {
-            SetPotionNum();
+            SetHitEffectPositions();
             if (GameDataManager.gameData_daguai.zhandou != null)
             {
                 if (round_current < GameDataManager.gameData_daguai.zhandou.Count)
                 {
                     int shanghai = GameDataManager.gameData_daguai.zhandou[round_current].shanghai;
                     if (GamePlay_Panel.currentIndex == 10)
-                        GamePlay_Panel.ShowPopInfoNum("-" + shanghai, hitEffectPotion[1]);
+                        GamePlay_Panel.ShowPopInfoNum("-" + shanghai, hitEffectPosition[1]);
                 }
             }
         }
     }
-    private void SetPotionNum()
+    private void SetHitEffectPositions()
     {
         // Pop-up positions for the damage numbers, rebuilt on each call.
-        hitEffectPotion = new Vector3[2];
-        hitEffectPotion[0] = new Vector3 (-140, 240, 0);
-        hitEffectPotion[1] = new Vector3 (-140, -90, 0);
+        hitEffectPosition = new Vector3[2];
+        hitEffectPosition[0] = new Vector3 (-140, 240, 0);
+        hitEffectPosition[1] = new Vector3 (-140, -90, 0);
     }
     
     public void hitEffectTweenEnd()
@@ -845,8 +845,7 @@ public class Panel_ui_11_PVP : MonoBehaviour {
                 isDaguaiOrderSendByPlayer = false;
                 // An id of -1 is passed as the target; the reply comes back through RefreshMap or
                 // RefreshMap_failToSearchMonster.
-                int id = -1;
-                GameWWWManager.Order_daguai(GameDataManager.GetUserId(), id);
+                GameWWWManager.Order_daguai(GameDataManager.GetUserId(), -1);
             }
         }
     }

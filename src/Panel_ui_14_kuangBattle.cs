@@ -82,7 +82,7 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
     public TweenAlpha lable_jinengDesEffect;
     public UILabel label_jinengUse_me, label_jinengUse_enmey, lable_jinengDes;
 
-    private Vector3[] hitEffectPotion;
+    private Vector3[] hitEffectPosition;
 
     public UISpriteAnimation me_battleEffect, enemy_battleEffect;
 
@@ -109,7 +109,7 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
         // Marks this screen current before any request goes out, since Update and the damage
         // popups check currentIndex == 13.
         GamePlay_Panel.currentIndex = 13;
-        SetPotionNum();
+        SetHitEffectPositions();
 
 
 
@@ -165,12 +165,12 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
     /// Screen positions for damage popups: [0] above (hit by the player), [1] below (hit by the
     /// opponent).
     /// </summary>
-    void SetPotionNum()
+    void SetHitEffectPositions()
     {
-        hitEffectPotion = new Vector3[2];
+        hitEffectPosition = new Vector3[2];
 
-        hitEffectPotion[0] = new Vector3(-140, 240, 0);
-        hitEffectPotion[1] = new Vector3(-140, -90, 0);
+        hitEffectPosition[0] = new Vector3(-140, 240, 0);
+        hitEffectPosition[1] = new Vector3(-140, -90, 0);
     }
 
 
@@ -500,15 +500,15 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
     {
         if (index == 1)
         {
-            SetPotionNum();
+            SetHitEffectPositions();
             if (GameDataManager.gameData_kuangBattle.zhandou != null)
             {
                 if (round_current < GameDataManager.gameData_kuangBattle.zhandou.Count)
                 {
-                    int temp = GameDataManager.gameData_kuangBattle.zhandou[round_current].shanghai;
+                    int shanghai = GameDataManager.gameData_kuangBattle.zhandou[round_current].shanghai;
                     if (GamePlay_Panel.currentIndex == 13)
                     {
-                        GamePlay_Panel.ShowPopInfoNum("-" + temp, hitEffectPotion[0]);
+                        GamePlay_Panel.ShowPopInfoNum("-" + shanghai, hitEffectPosition[0]);
                     }
                 }
             }
@@ -517,15 +517,15 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
         }
         else if (index == 0)
         {
-            SetPotionNum();
+            SetHitEffectPositions();
             if (GameDataManager.gameData_kuangBattle.zhandou != null)
             {
                 if (round_current < GameDataManager.gameData_kuangBattle.zhandou.Count)
                 {
-                    int temp = GameDataManager.gameData_kuangBattle.zhandou[round_current].shanghai;
+                    int shanghai = GameDataManager.gameData_kuangBattle.zhandou[round_current].shanghai;
                     if (GamePlay_Panel.currentIndex == 13)
                     {
-                        GamePlay_Panel.ShowPopInfoNum("-" + temp, hitEffectPotion[1]);
+                        GamePlay_Panel.ShowPopInfoNum("-" + shanghai, hitEffectPosition[1]);
                     }
                 }
             }
@@ -665,17 +665,17 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
         {
             round_current = 0;
             int mapIndex = GameDataManager.GetMapId_daguai();
-            int n = 0;
-            // If no monster id matches, n stays 0 and the first monster is used.
+            int guaiIndex = 0;
+            // If no monster id matches, guaiIndex stays 0 and the first monster is used.
             for (int i = 0; i < GameDataManager.gameData_getMap[mapIndex].guai.Count; i++)
             {
                 if (GameDataManager.gameData_getMap[mapIndex].guai[i].id == GameDataManager.GetGuaiId_daguai())
                 {
-                    n = i;
+                    guaiIndex = i;
                 }
             }
             mapNameStr = GameDataManager.gameData_getMap[mapIndex].name;
-            var enemyTemp = GameDataManager.gameData_getMap[mapIndex].guai[n];
+            var enemyTemp = GameDataManager.gameData_getMap[mapIndex].guai[guaiIndex];
 
             mapName.text = "矿区争夺战";
         }
@@ -687,17 +687,17 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
 
             #region 只显示 普通mapId数据
             int mapIndex = GameDataManager.GetMapId_daguai();
-            int n = 0;
+            int guaiIndex = 0;
             for (int i = 0; i < GameDataManager.gameData_getMap[mapIndex].guai.Count; i++)
             {
                 if (GameDataManager.gameData_getMap[mapIndex].guai[i].id == GameDataManager.GetGuaiId_daguai())
                 {
-                    n = i;
+                    guaiIndex = i;
                     mapGuaiId_current = GameDataManager.gameData_getMap[mapIndex].guai[i].id;
                 }
             }
             mapNameStr = GameDataManager.gameData_getMap[mapIndex].name;
-            var enemyTemp = GameDataManager.gameData_getMap[mapIndex].guai[n];
+            var enemyTemp = GameDataManager.gameData_getMap[mapIndex].guai[guaiIndex];
             #endregion
 
 
@@ -748,8 +748,7 @@ public class Panel_ui_14_kuangBattle : MonoBehaviour
 
     public void RefreshExpBar()
     {
-        float temp = GameDataManager.gameData_getpercent / 100f;
-        Obj_expBar.transform.localScale = new Vector3(temp, 1, 1);
+        Obj_expBar.transform.localScale = new Vector3(GameDataManager.gameData_getpercent / 100f, 1, 1);
         label_level.text = GameTextManager.white + "等级" + GameDataManager.gameData_getrolestatus.lv + GameTextManager.white + "  " + GameDataManager.gameData_getrolestatus.name;
         label_coinNum.text = GameDataManager.gameData_getrolestatus.coin + "";
         label_diamondNum.text = GameDataManager.gameData_getrolestatus.diamond + "";

@@ -48,7 +48,7 @@ public class Panel_ui_2_Battle : MonoBehaviour {
     public UILabel label_jinengUse_me;
     public UILabel label_jinengUse_enmey;
     public UILabel lable_jinengDes;
-    private Vector3[] hitEffectPotion;
+    private Vector3[] hitEffectPosition;
 
     public UISpriteAnimation me_battleEffect;//玩家战斗特效
     public UISpriteAnimation enemy_battleEffect;//怪物的战斗特效
@@ -108,7 +108,7 @@ public class Panel_ui_2_Battle : MonoBehaviour {
 
         gameMusicManager = GameObject.Find("GameMusicManager").GetComponent<GameMusicManager>();
 
-        SetPotionNum();
+        SetHitEffectPositions();
 
         //添加btn事件
         EventDelegate eventDelegate_choose = new EventDelegate(this, "ClickBtn_choose");
@@ -164,10 +164,10 @@ public class Panel_ui_2_Battle : MonoBehaviour {
         GameTextManager.Set_skillIndex();
     }
 
-    private void SetPotionNum() {
-        hitEffectPotion = new Vector3[2];
-        hitEffectPotion[0] = new Vector3(-140, 240, 0);
-        hitEffectPotion[1] = new Vector3(-140, -90, 0);
+    private void SetHitEffectPositions() {
+        hitEffectPosition = new Vector3[2];
+        hitEffectPosition[0] = new Vector3(-140, 240, 0);
+        hitEffectPosition[1] = new Vector3(-140, -90, 0);
     }
 
     private int round_current=1;
@@ -423,27 +423,27 @@ public class Panel_ui_2_Battle : MonoBehaviour {
 
     //特效开始跳字
     public void hitEffectTweenStart(int index) {
-        // Index 1 is passed from the "g" branch and floats the number at hitEffectPotion[0],
-        // (-140, 240). Index 0 is passed from the "u" branch and uses hitEffectPotion[1], (-140,
+        // Index 1 is passed from the "g" branch and floats the number at hitEffectPosition[0],
+        // (-140, 240). Index 0 is passed from the "u" branch and uses hitEffectPosition[1], (-140,
         // -90).
         if (index == 1) {
-            // The positions are rebuilt each time, so anything that changes hitEffectPotion
+            // The positions are rebuilt each time, so anything that changes hitEffectPosition
             // between hits is overwritten.
-            SetPotionNum();
+            SetHitEffectPositions();
             //表示玩家受到伤害
             if (GameDataManager.gameData_daguai.zhandou != null && round_current < GameDataManager.gameData_daguai.zhandou.Count && GamePlay_Panel.currentIndex == 0) {
                 int num = GameDataManager.gameData_daguai.zhandou[round_current].shanghai;
                 if (GamePlay_Panel.currentIndex == 0) {
-                    GamePlay_Panel.ShowPopInfoNum("-" + num , hitEffectPotion[0]);
+                    GamePlay_Panel.ShowPopInfoNum("-" + num , hitEffectPosition[0]);
                 }
             }
         } else if (index == 0) {
-            SetPotionNum();
+            SetHitEffectPositions();
             //表示怪物受到伤害
             if (GameDataManager.gameData_daguai.zhandou != null && round_current < GameDataManager.gameData_daguai.zhandou.Count && GamePlay_Panel.currentIndex == 0) {
                 int num = GameDataManager.gameData_daguai.zhandou[round_current].shanghai;
                 if (GamePlay_Panel.currentIndex == 0) {
-                    GamePlay_Panel.ShowPopInfoNum("-" + num, hitEffectPotion[1]);
+                    GamePlay_Panel.ShowPopInfoNum("-" + num, hitEffectPosition[1]);
                 }
             }
         }
@@ -502,9 +502,9 @@ public class Panel_ui_2_Battle : MonoBehaviour {
             // derived from skillStr, and gearTypeName by buwei.
             for (int i = 0; i < GameDataManager.gameData_daguai.jiangli.zb.Count; i++) {
                 GameData_jiangli_zb data = GameDataManager.gameData_daguai.jiangli.zb[i];
-                int index = GameDataManager.GetZhuangbeiRate(data.skillStr);
-                string colorStr = GameDataManager.GetZhuangbeiColor(index);
-                Buluo_News_Label.AddText(GameTextManager.green + "获取装备：" + colorStr + data.name + "(" + GameTextManager.gearRateName[index] + "-" + GameTextManager.gearTypeName[data.buwei] + ")" + GameTextManager.white);
+                int rate = GameDataManager.GetZhuangbeiRate(data.skillStr);
+                string colorStr = GameDataManager.GetZhuangbeiColor(rate);
+                Buluo_News_Label.AddText(GameTextManager.green + "获取装备：" + colorStr + data.name + "(" + GameTextManager.gearRateName[rate] + "-" + GameTextManager.gearTypeName[data.buwei] + ")" + GameTextManager.white);
             }
         }
 
@@ -806,22 +806,22 @@ public class Panel_ui_2_Battle : MonoBehaviour {
     //显示奖励：装备/道具的个数
     private void ShowRewardPopUI(){
         string str = "";
-        int num1 = 0;
-        int num2 = 0;
+        int gearCount = 0;
+        int itemCount = 0;
         int num;
         //显示装备（"绿色获取装备：黄色xxx(绿色装备等级-绿色装备部位)\r\n"）
         if (GameDataManager.gameData_daguai.jiangli.zb != null && GameDataManager.gameData_daguai.jiangli.zb.Count > 0) {
             for (int i = 0; i < GameDataManager.gameData_daguai.jiangli.zb.Count; i++) {
                 GameData_jiangli_zb data = GameDataManager.gameData_daguai.jiangli.zb[i];
-                int index = GameDataManager.GetZhuangbeiRate(data.skillStr);
-                string colorStr = GameDataManager.GetZhuangbeiColor(index);
-                str += GameTextManager.green + "获取装备：" + colorStr + data.name + "(" + GameTextManager.gearRateName[index] + "-" + GameTextManager.gearTypeName[data.buwei] + ")";
+                int rate = GameDataManager.GetZhuangbeiRate(data.skillStr);
+                string colorStr = GameDataManager.GetZhuangbeiColor(rate);
+                str += GameTextManager.green + "获取装备：" + colorStr + data.name + "(" + GameTextManager.gearRateName[rate] + "-" + GameTextManager.gearTypeName[data.buwei] + ")";
                 // Newlines go between entries, not after the last one. For example, 2 gear and 1
                 // item gives three lines with two breaks plus the separator below.
                 if(i+1 < GameDataManager.gameData_daguai.jiangli.zb.Count){
                     str += "\r\n";
                 }
-                num1++;
+                gearCount++;
             }
         }
 
@@ -829,7 +829,7 @@ public class Panel_ui_2_Battle : MonoBehaviour {
         if (GameDataManager.gameData_daguai.jiangli.daoju != null && GameDataManager.gameData_daguai.jiangli.daoju.Count > 0) {
             // This separator goes between the gear block and the item block only when gear lines
             // were written.
-            if(num1 > 0){
+            if(gearCount > 0){
                 str += "\r\n";
             }
             for (int i = 0; i < GameDataManager.gameData_daguai.jiangli.daoju.Count; i++) {
@@ -838,11 +838,11 @@ public class Panel_ui_2_Battle : MonoBehaviour {
                 if(i+1 < GameDataManager.gameData_daguai.jiangli.daoju.Count){
                     str += "\r\n";
                 }
-                num2++;
+                itemCount++;
             }
         }
 
-        num = num1 + num2;
+        num = gearCount + itemCount;
         // The popup count is gear plus items. It is not shown when there are no drops, even if exp
         // was gained.
         if(num > 0){

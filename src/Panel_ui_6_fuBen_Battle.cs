@@ -63,7 +63,7 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 	public UILabel lable_jinengDes;//技能描述
 
 	//技能伤害值的飘动提示
-	Vector3[] hitEffectPotion;
+	Vector3[] hitEffectPosition;
 
 	public UISpriteAnimation me_battleEffect;
 	public UISpriteAnimation enemy_battleEffect;
@@ -75,11 +75,11 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 	public UILabel newsLabel;
 
 	//--------------------------------------------
-	void SetPotionNum()
+	void SetHitEffectPositions()
 	{
-		hitEffectPotion=new Vector3[2];
-		hitEffectPotion[0]=new Vector3(-140f, +240f ,0);
-		hitEffectPotion[1]=new Vector3(-140f, -90f ,0);
+		hitEffectPosition=new Vector3[2];
+		hitEffectPosition[0]=new Vector3(-140f, +240f ,0);
+		hitEffectPosition[1]=new Vector3(-140f, -90f ,0);
 	}
 	//--------------------------------------------
 	void SetBattleInformation(){
@@ -209,10 +209,10 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 					if (enemy_hp_now > enemy_hp_max) { enemy_hp_max = enemy_hp_now; }
 					if (enemy_mana_now > enemy_mana_max) { enemy_mana_max = enemy_mana_now; }
 				
-					me_health_Obj.localScale = new Vector3 ((float)me_hp_now / (float)me_hp_max, 1f, 1f);
-					me_mana_Obj.localScale = new Vector3 ((float)me_mana_now / (float)me_mana_max, 1f, 1f);
-					enemy_health_Obj.localScale =new Vector3 ((float)enemy_hp_now / (float)enemy_hp_max, 1f, 1f);
-					enemy_mana_Obj.localScale = new Vector3 ((float)enemy_mana_now / (float)enemy_mana_max, 1f, 1f);
+					me_health_Obj.localScale = new Vector3 ((float)me_hp_now / me_hp_max, 1f, 1f);
+					me_mana_Obj.localScale = new Vector3 ((float)me_mana_now / me_mana_max, 1f, 1f);
+					enemy_health_Obj.localScale =new Vector3 ((float)enemy_hp_now / enemy_hp_max, 1f, 1f);
+					enemy_mana_Obj.localScale = new Vector3 ((float)enemy_mana_now / enemy_mana_max, 1f, 1f);
 				
 				
 					//解析字符串
@@ -351,11 +351,10 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 		int indexPlus=currentEnemyIndex+1;
         //=========================================
         //设置敌人名字
-		string enemy_name = enemyNameStr;
 
 		enemy_health_Obj.localScale = new Vector3(1f, 1f, 1f);
 		enemy_mana_Obj.localScale = new Vector3(1f, 1f, 1f);
-		enemy_nameLabel.text = enemy_name;
+		enemy_nameLabel.text = enemyNameStr;
 		mapName.text = mapNameStr + "-第" + indexPlus + "关-" + enemyNameStr;
 		int textureIndex=int.Parse(GameDataManager.gameData_fuben.guai [currentEnemyIndex].init_guai_tu)-1;
 		if(textureIndex<0){textureIndex=0;}
@@ -369,7 +368,7 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 
 		// Progress is the share of enemies already passed, e.g. index 2 of 5 enemies gives 0.4 of
 		// the bar.
-		float percent=(float)currentEnemyIndex/(float)(GameDataManager.gameData_fuben.guai.Count);
+		float percent=(float)currentEnemyIndex/GameDataManager.gameData_fuben.guai.Count;
 		float targetPosX=percent*(battleProcessBar_endPoint.position.x-battleProcessBar_startPoint.position.x)+battleProcessBar_startPoint.position.x;
 		battleProcessBar_value.localScale=new Vector3(percent,1f,1f);
 		battleProcessBar_point.position=new Vector3(targetPosX,battleProcessBar_point.position.y,battleProcessBar_point.position.z);
@@ -391,23 +390,23 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 	public void hitEffectTweenStart(int index)//1-me
 	{
 		if (index == 1) {
-			SetPotionNum();
+			SetHitEffectPositions();
 			if (GameDataManager.gameData_fuben.zhandou!=null) {
 				if (round_current < GameDataManager.gameData_fuben.zhandou.Count) {
 					//显示血量的变化
 					int shanghai = GameDataManager.gameData_fuben.zhandou [round_current].shanghai;
-					if(GamePlay_Panel.currentIndex==5){GamePlay_Panel.ShowPopInfoNum ("-" + shanghai ,hitEffectPotion[0]);}
+					if(GamePlay_Panel.currentIndex==5){GamePlay_Panel.ShowPopInfoNum ("-" + shanghai ,hitEffectPosition[0]);}
 				}
 			}
 
 		}else if(index==0)
 		{
-			SetPotionNum();
+			SetHitEffectPositions();
 			if (GameDataManager.gameData_fuben.zhandou!=null) {
 				if (round_current < GameDataManager.gameData_fuben.zhandou.Count) {
 					//显示血量的变化
 					int shanghai = GameDataManager.gameData_fuben.zhandou [round_current].shanghai;
-					if(GamePlay_Panel.currentIndex==5){GamePlay_Panel.ShowPopInfoNum ("-" + shanghai ,hitEffectPotion[1]);}
+					if(GamePlay_Panel.currentIndex==5){GamePlay_Panel.ShowPopInfoNum ("-" + shanghai ,hitEffectPosition[1]);}
 				}
 			}
 		}
@@ -520,7 +519,7 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 	void PrepareBattle()
 	{
 		if (battlePrepareIndex == 0) {
-			SetPotionNum();
+			SetHitEffectPositions();
 			//设置btn_skip按钮的点击函数
 			EventDelegate eventDelegate = new EventDelegate (this, "ClickBtn_skip");
 			// Handlers are added on every run, so repeated runs of the same panel stack duplicate
@@ -631,11 +630,10 @@ public class Panel_ui_6_fuBen_Battle : MonoBehaviour {
 		}
 
 
-		string me_testStr=newsLabel.text+"\n"+text;
+		string combinedText=newsLabel.text+"\n"+text;
 
 		//将字符串中的\\n替换成\n
-        string me_conv=me_testStr.Replace("\\n", "\n");
-        newsLabel.text = me_conv;
+        newsLabel.text = combinedText.Replace("\\n", "\n");
     }
 
 
