@@ -196,9 +196,9 @@ public class GameDataManager : MonoBehaviour {
         return GetGameData<string>("userAccount");
     }
 
-    public static void SetUserAccount(string id)
+    public static void SetUserAccount(string account)
     {
-        SaveGameData(id, "userAccount");
+        SaveGameData(account, "userAccount");
     }
 
     /*
@@ -210,9 +210,9 @@ public class GameDataManager : MonoBehaviour {
         return GetGameData<string>("userPassword");
     }
 
-    public static void SetUserPassword(string id)
+    public static void SetUserPassword(string password)
     {
-        SaveGameData(id, "userPassword");
+        SaveGameData(password, "userPassword");
     }
 
     /*

@@ -32,7 +32,7 @@ public class GamePlay_Panel : MonoBehaviour
 
     /// <summary>
     /// Each entry is a prefab name plus "(Clone)", the name Unity gives an instantiated copy. The
-    /// order must match panel_ui and the index each Show method sets, or SetPanelActive will keep
+    /// order must match panel_ui and the index each Show method sets, or DestroyOtherPanels will keep
     /// or destroy the wrong screen.
     /// </summary>
     private string[] uiPanelName;
@@ -140,11 +140,11 @@ public class GamePlay_Panel : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this destroys rather than hides every known screen except the one at
+    /// This destroys rather than hides every known screen except the one at
     /// index. Destroy takes effect at the end of the frame, so Find can still return the doomed
     /// objects until then.
     /// </summary>
-    private void SetPanelActive(int index)
+    private void DestroyOtherPanels(int index)
     {
         for (int i = 0; i < uiPanelName.Length; i++)
         {
@@ -182,8 +182,8 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 0)
         {
             currentIndex = 0;
-            SetPanelActive(currentIndex);
-            // SetPanelActive never destroys the slot at currentIndex. An existing battle screen is
+            DestroyOtherPanels(currentIndex);
+            // DestroyOtherPanels never destroys the slot at currentIndex. An existing battle screen is
             // therefore reused and refreshed, not rebuilt.
             if (uiRoot.transform.Find(uiPanelName[currentIndex]) == null)
             {
@@ -232,9 +232,9 @@ public class GamePlay_Panel : MonoBehaviour
             // This must be read before currentIndex is overwritten two lines below.
             int preIndex = currentIndex;
             currentIndex = 1;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
-            // SetPanelActive skips this slot, so a leftover copy of the same screen is removed
+            // DestroyOtherPanels skips this slot, so a leftover copy of the same screen is removed
             // here before a fresh one is built.
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -270,7 +270,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 2)
         {
             currentIndex = 2;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -305,7 +305,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 3)
         {
             currentIndex = 3;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -335,7 +335,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 4)
         {
             currentIndex = 4;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -365,7 +365,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 5)
         {
             currentIndex = 5;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             // This looks up a literal name, not uiPanelName[5], so it only removes an object with
             // exactly this name.
@@ -403,7 +403,7 @@ public class GamePlay_Panel : MonoBehaviour
         {
             int preIndex = currentIndex;
             currentIndex = 6;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -441,7 +441,7 @@ public class GamePlay_Panel : MonoBehaviour
         {
             int preIndex = currentIndex;
             currentIndex = 7;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -474,7 +474,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 8)
         {
             currentIndex = 8;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -506,7 +506,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 9)
         {
             currentIndex = 9;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -539,7 +539,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 10)
         {
             currentIndex = 10;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -579,7 +579,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 11)
         {
             currentIndex = 11;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -610,7 +610,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 12)
         {
             currentIndex = 12;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -642,7 +642,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 13)
         {
             currentIndex = 13;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -678,7 +678,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 14)
         {
             currentIndex = 14;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -708,7 +708,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 15)
         {
             currentIndex = 15;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -738,7 +738,7 @@ public class GamePlay_Panel : MonoBehaviour
         if (currentIndex != 16)
         {
             currentIndex = 16;
-            SetPanelActive(currentIndex);
+            DestroyOtherPanels(currentIndex);
 
             Transform temp = uiRoot.transform.Find(uiPanelName[currentIndex]);
             if (temp != null) Destroy(temp.gameObject);
@@ -877,7 +877,7 @@ public class GamePlay_Panel : MonoBehaviour
 
     /// <summary>
     /// The Click methods reopen a screen on a given sub-page. They skip the currentIndex check and
-    /// SetPanelActive, so they rebuild even when the tab is already open and leave other screens in
+    /// DestroyOtherPanels, so they rebuild even when the tab is already open and leave other screens in
     /// place.
     /// </summary>
     public void ClickSkill(int index)

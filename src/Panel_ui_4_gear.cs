@@ -41,7 +41,7 @@ public class Panel_ui_4_gear : MonoBehaviour {
 	public UITexture texture_chosenGear_detail_kong1;
 	public UITexture texture_chosenGear_detail_kong2;
 	public UITexture texture_chosenGear_detail_kong3;
-	private int[] chosenGearPos;
+	private int[] gearSlotFilled;
 	
 	public UIButton btn_chosenGear_detail_close;
 	
@@ -271,11 +271,11 @@ public class Panel_ui_4_gear : MonoBehaviour {
 	//==========================================================================
 	public void SetInfo(){
 		//全部附件设置，与被脱除附件设置为0,并隐藏label
-		chosenGearPos = new int[6];
+		gearSlotFilled = new int[6];
 		// Every slot starts out as empty. Only slots that have an equipped item are marked 1
 		// below, so items from an earlier call leave no stale flags.
-		for(int i=0;i<chosenGearPos.Length;i++){
-			chosenGearPos[i] = 0;
+		for(int i=0;i<gearSlotFilled.Length;i++){
+			gearSlotFilled[i] = 0;
 		}
 		
 		
@@ -283,7 +283,7 @@ public class Panel_ui_4_gear : MonoBehaviour {
 			for(int i=0;i<GameDataManager.gameData_getzb.Count;i++){
 				// buwei is 1-based. A value outside 1..6 would index past the six slots.
 				int index = GameDataManager.gameData_getzb[i].buwei - 1;
-				chosenGearPos[index] = 1;
+				gearSlotFilled[index] = 1;
 				obj_none[index].gameObject.SetActive(false);
 				texture_gearIcon[index].gameObject.SetActive(true);
 				
@@ -321,8 +321,8 @@ public class Panel_ui_4_gear : MonoBehaviour {
 	
 		// Slots with nothing equipped show the placeholder and hide the icon and both skill
 		// labels.
-		for(int i=0;i<chosenGearPos.Length;i++){
-			if(chosenGearPos[i] == 0){
+		for(int i=0;i<gearSlotFilled.Length;i++){
+			if(gearSlotFilled[i] == 0){
 				obj_none[i].gameObject.SetActive(true);
 				texture_gearIcon[i].gameObject.SetActive(false);
 				label_gearSkill_1[i].gameObject.SetActive(false);
@@ -394,54 +394,54 @@ public class Panel_ui_4_gear : MonoBehaviour {
 		GameSoundManager.playBtn ();
 		// A filled slot opens its details. An empty slot remembers its index in gearTypeIndex and
 		// asks the server for the bag, so the reply can offer items for that slot.
-		if(chosenGearPos[0]==1){
+		if(gearSlotFilled[0]==1){
 			ShowPackageElementDetail(0);
-		}else if(chosenGearPos[0] == 0){
+		}else if(gearSlotFilled[0] == 0){
 			gearTypeIndex = 0;
 			GameWWWManager.Order_getbag(GameDataManager.GetUserId());
 		}
 	}
 	void ClickBtn_gear_2(){
 		GameSoundManager.playBtn ();
-		if(chosenGearPos[1]==1){
+		if(gearSlotFilled[1]==1){
 			ShowPackageElementDetail(1);
-		}else if(chosenGearPos[1] == 0){
+		}else if(gearSlotFilled[1] == 0){
 			gearTypeIndex = 1;
 			GameWWWManager.Order_getbag(GameDataManager.GetUserId());
 		}
 	}
 	void ClickBtn_gear_3(){
 		GameSoundManager.playBtn ();
-		if(chosenGearPos[2]==1){
+		if(gearSlotFilled[2]==1){
 			ShowPackageElementDetail(2);
-		}else if(chosenGearPos[2] == 0){
+		}else if(gearSlotFilled[2] == 0){
 			gearTypeIndex = 2;
 			GameWWWManager.Order_getbag(GameDataManager.GetUserId());
 		}
 	}
 	void ClickBtn_gear_4(){
 		GameSoundManager.playBtn ();
-		if(chosenGearPos[3]==1){
+		if(gearSlotFilled[3]==1){
 			ShowPackageElementDetail(3);
-		}else if(chosenGearPos[3] == 0){
+		}else if(gearSlotFilled[3] == 0){
 			gearTypeIndex = 3;
 			GameWWWManager.Order_getbag(GameDataManager.GetUserId());
 		}
 	}
 	void ClickBtn_gear_5(){
 		GameSoundManager.playBtn ();
-		if(chosenGearPos[4]==1){
+		if(gearSlotFilled[4]==1){
 			ShowPackageElementDetail(4);
-		}else if(chosenGearPos[4] == 0){
+		}else if(gearSlotFilled[4] == 0){
 			gearTypeIndex = 4;
 			GameWWWManager.Order_getbag(GameDataManager.GetUserId());
 		}
 	}
 	void ClickBtn_gear_6(){
 		GameSoundManager.playBtn ();
-		if(chosenGearPos[5]==1){
+		if(gearSlotFilled[5]==1){
 			ShowPackageElementDetail(5);
-		}else if(chosenGearPos[5] == 0){
+		}else if(gearSlotFilled[5] == 0){
 			gearTypeIndex = 5;
 			GameWWWManager.Order_getbag(GameDataManager.GetUserId());
 		}
