@@ -31,8 +31,7 @@ public class Buluo_RewardNews_Label : MonoBehaviour {
         {
             ClearText();
         }
-        string str = newsLabel.text + "\n" + text;
-        newsLabel.text = str.Replace("\\n", "\n");
+        newsLabel.text = (newsLabel.text + "\n" + text).Replace("\\n", "\n");
     }
 
     public static void ResetText()

@@ -1306,27 +1306,27 @@ public class GameWWWManager : MonoBehaviour {
 			
 			GameDataManager.gameData_getbag = new List<GameData_bag>(); //R.
 			for(int counter = 0;counter < data.Count;counter ++){
-				GameData_bag newFriend_Temp = new GameData_bag();//R.
+				GameData_bag gameData_bag_Temp = new GameData_bag();//R.
 				foreach(var item in (data[counter] as Dictionary<string, object>)){
 					if(item.Key == "ID"){
-						newFriend_Temp.id = Convert.ToInt32(item.Value);
+						gameData_bag_Temp.id = Convert.ToInt32(item.Value);
 					}else if(item.Key == "num"){
-						newFriend_Temp.num = Convert.ToInt32(item.Value);
+						gameData_bag_Temp.num = Convert.ToInt32(item.Value);
 					}else if(item.Key == "userid"){
-						newFriend_Temp.userid = Convert.ToString(item.Value);
+						gameData_bag_Temp.userid = Convert.ToString(item.Value);
 					}else if(item.Key == "name"){
-						newFriend_Temp.name = Convert.ToString(item.Value);
+						gameData_bag_Temp.name = Convert.ToString(item.Value);
 					}else if(item.Key == "des"){
-						newFriend_Temp.des = Convert.ToString(item.Value);
+						gameData_bag_Temp.des = Convert.ToString(item.Value);
 					}else if(item.Key == "price"){
-						newFriend_Temp.price = Convert.ToInt32(item.Value);
+						gameData_bag_Temp.price = Convert.ToInt32(item.Value);
 					}else if(item.Key == "map"){
-						newFriend_Temp.map = Convert.ToInt32(item.Value);
+						gameData_bag_Temp.map = Convert.ToInt32(item.Value);
 					}else if(item.Key == "tu"){
-						newFriend_Temp.tu = Convert.ToString(item.Value);
+						gameData_bag_Temp.tu = Convert.ToString(item.Value);
 					}
 				}
-				GameDataManager.gameData_getbag.Add(newFriend_Temp);
+				GameDataManager.gameData_getbag.Add(gameData_bag_Temp);
 			}
 		}
 
@@ -2440,7 +2440,7 @@ public class GameWWWManager : MonoBehaviour {
 				}
 				gameData_rank_player_Temp.name = "";
 				if(dataTemp != null)
-					foreach(var item in ( dataTemp as Dictionary<string, object>)){
+					foreach(var item in dataTemp){
 						if(item.Key == "ID"){
 							gameData_rank_player_Temp.ID = Convert.ToInt32(item.Value);
 						}else if(item.Key == "exp"){
@@ -2492,7 +2492,7 @@ public class GameWWWManager : MonoBehaviour {
 								GameData_zbbag data_zb = new GameData_zbbag();//R.
 								data_zb.skillStr = new string[13];
 								if(dataTempZb != null){
-									foreach(var item_zb in (dataTempZb as Dictionary<string, object>)){
+									foreach(var item_zb in dataTempZb){
 										if(item_zb.Key == "buwei"){
 											data_zb.buwei = Convert.ToInt32(item_zb.Value);
 										}else if (item_zb.Key == "type"){
@@ -2597,7 +2597,7 @@ public class GameWWWManager : MonoBehaviour {
 				}
 				gameData_rank_player_Temp.name = "";
 				if(dataTemp != null)
-					foreach(var item in ( dataTemp as Dictionary<string, object>)){
+					foreach(var item in dataTemp){
 						if(item.Key == "ID"){
 							gameData_rank_player_Temp.ID = Convert.ToInt32(item.Value);
 						}else if(item.Key == "exp"){
@@ -2649,7 +2649,7 @@ public class GameWWWManager : MonoBehaviour {
 								GameData_zbbag data_zb = new GameData_zbbag();//R.
 								data_zb.skillStr = new string[13];
 								if(dataTempZb != null){
-									foreach(var item_zb in (dataTempZb as Dictionary<string, object>)){
+									foreach(var item_zb in dataTempZb){
 										if(item_zb.Key == "buwei"){
 											data_zb.buwei = Convert.ToInt32(item_zb.Value);
 										}else if (item_zb.Key == "type"){

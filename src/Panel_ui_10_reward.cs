@@ -37,8 +37,7 @@ public class Panel_ui_10_reward : MonoBehaviour {
 
         for (int i = 0; i < btn_group.Length; i++)
         {
-            int j = i + 1;
-            onClickDelegate_ = new EventDelegate(this, "ClickBtn_daoju_" + j);
+            onClickDelegate_ = new EventDelegate(this, "ClickBtn_daoju_" + (i + 1));
             btn_group[i].onClick.Add(onClickDelegate_);
 
         }

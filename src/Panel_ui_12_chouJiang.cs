@@ -47,16 +47,16 @@ public class Panel_ui_12_chouJiang : MonoBehaviour {
     // Use this for initialization
     void Start () {
         //点击按钮触发的事件
-        EventDelegate a = new EventDelegate(this, "ClickBtn_chouzb");
-        btn_chouzb.onClick.Add(a);
-        a = new EventDelegate(this, "ClickBtn_close");
-        btn_close.onClick.Add(a);
+        EventDelegate ed = new EventDelegate(this, "ClickBtn_chouzb");
+        btn_chouzb.onClick.Add(ed);
+        ed = new EventDelegate(this, "ClickBtn_close");
+        btn_close.onClick.Add(ed);
 
-        a = new EventDelegate(this, "ClickBtn_add");
-        btn_add.onClick.Add(a);
+        ed = new EventDelegate(this, "ClickBtn_add");
+        btn_add.onClick.Add(ed);
 
-        a = new EventDelegate(this, "ClickBtn_minus");
-        btnn_minus.onClick.Add(a);
+        ed = new EventDelegate(this, "ClickBtn_minus");
+        btnn_minus.onClick.Add(ed);
 
 
         obj_zbInfo.SetActive(true);
@@ -122,17 +122,17 @@ public class Panel_ui_12_chouJiang : MonoBehaviour {
         if (GameDataManager.gameData_chouzb.success == 1)
         {
             label_yuanBaoNum.text = GameDataManager.gameData_getrolestatus.diamond.ToString();
-            GameData_chouzb_zb temp = GameDataManager.gameData_chouzb.jiangli_zb;
+            GameData_chouzb_zb zb = GameDataManager.gameData_chouzb.jiangli_zb;
 
-            label_zhuangbei_needLevel.text = temp.needlv.ToString();
-            string zbColor = GameDataManager.GetZhuangbeiColor(GameDataManager.GetZhuangbeiRate(temp.skillStr));
-            label_zhuangbei_name.text = zbColor + temp.name;
-            label_story.text = temp.story;
+            label_zhuangbei_needLevel.text = zb.needlv.ToString();
+            string zbColor = GameDataManager.GetZhuangbeiColor(GameDataManager.GetZhuangbeiRate(zb.skillStr));
+            label_zhuangbei_name.text = zbColor + zb.name;
+            label_story.text = zb.story;
 
-            string zbtu = temp.tu;
+            string zbtu = zb.tu;
             Texture tex = Resources.Load<Texture>("UI/Textures_icon/" + zbtu);
             label_zhuangbei_icon.mainTexture = tex;
-            label_zhuangbei_iconName.text = temp.name;
+            label_zhuangbei_iconName.text = zb.name;
             // Shows the item name as text when no icon texture exists under that name.
             if (tex == null)
             {
@@ -155,9 +155,9 @@ public class Panel_ui_12_chouJiang : MonoBehaviour {
             // The colour depends on the affix slot: 0–1 white, 2–6 yellow, 7–11 red, 12 orange.
             // Empty slots are skipped, so lines are packed, and more non-empty affixes than labels
             // would overflow the label array.
-            for (int i = 0; i < temp.skillStr.Length; i++)
+            for (int i = 0; i < zb.skillStr.Length; i++)
             {
-                if (temp.skillStr[i] != "")
+                if (zb.skillStr[i] != "")
                 {
                     string color = "";
                     if (i >= 0 && i < 2)
@@ -177,14 +177,14 @@ public class Panel_ui_12_chouJiang : MonoBehaviour {
                         color = GameTextManager.orange;
                     }
 
-                    label_zhuangbei_skill[index].text = color + temp.skillStr[i];
+                    label_zhuangbei_skill[index].text = color + zb.skillStr[i];
                     index++;
                 }
             }
 
             obj_zhuangbei.SetActive(true);
             obj_zbInfo.SetActive(false);
-            GamePlay_Panel.ShowPopInfo("游历获得装备:"+zbColor+temp.name);
+            GamePlay_Panel.ShowPopInfo("游历获得装备:"+zbColor+zb.name);
         }
     }
     /// <summary>

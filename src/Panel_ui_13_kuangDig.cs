@@ -55,8 +55,7 @@ public class Panel_ui_13_kuangDig : MonoBehaviour
         // only six such methods exist, so more than six buttons would bind to nothing.
         for (int i = 0; i < btn_kuang.Length; i++)
         {
-            int num = i + 1;
-            ed = new EventDelegate(this, "ClickBtn_kuang_" + num);
+            ed = new EventDelegate(this, "ClickBtn_kuang_" + (i + 1));
             btn_kuang[i].onClick.Add(ed);
         }
 
@@ -89,13 +88,13 @@ public class Panel_ui_13_kuangDig : MonoBehaviour
 
         // Texture files are numbered from 1 while mine indices start at 0, e.g. index 2 loads
         // "kuang_3".
-        int temp = index + 1;
+        int textureNumber = index + 1;
         kuangIndex = index;
         if (GameDataManager.GetUserAccount() == GameDataManager.gameData_getchengchis[index].name)
         {
             label_kuangDig_chanchu.text = "该矿区可以产出" + GameDataManager.gameData_getchengchis[index].ziyuanname;
             label_kuangDig_num.text = GameDataManager.gameData_getchengchis[index].num.ToString();
-            texture_kuangDig_icon.mainTexture = Resources.Load<Texture>("UI/Textures_bg/kuang_" + temp);
+            texture_kuangDig_icon.mainTexture = Resources.Load<Texture>("UI/Textures_bg/kuang_" + textureNumber);
 
             // The two dialogs are kept mutually exclusive: showing one always hides the other.
             panel_kuangDig.SetActive(true);
@@ -107,7 +106,7 @@ public class Panel_ui_13_kuangDig : MonoBehaviour
             label_kuangBattle_chanchu.text = "该矿区可以产出" + GameDataManager.gameData_getchengchis[index].ziyuanname;
             label_kuangBattle_num.text = GameDataManager.gameData_getchengchis[index].num.ToString();
             label_kuangBattle_name.text = GameDataManager.gameData_getchengchis[index].name + "";
-            texture_kuangBattle_icon.mainTexture = Resources.Load<Texture>("UI/Textures_bg/kuang_" + temp);
+            texture_kuangBattle_icon.mainTexture = Resources.Load<Texture>("UI/Textures_bg/kuang_" + textureNumber);
 
             panel_kuangDig.SetActive(false);
             panel_kuangBattle.SetActive(true);

@@ -45,26 +45,26 @@ public class Panel_ui_1_tiejiangpuElement : MonoBehaviour {
     {
         mIndex = index;
         mType = type;
-        List<GameData_zbshop> tempList = new List<GameData_zbshop>();
+        List<GameData_zbshop> shopList = new List<GameData_zbshop>();
         if (mType == 0)
         {
-            tempList = GameDataManager.gameData_getzbshop;
+            shopList = GameDataManager.gameData_getzbshop;
             label_price_1.text = "元宝:";
         }
         else if (mType == 1)
         {
-            tempList = GameDataManager.gameData_getjifenzbShop;
+            shopList = GameDataManager.gameData_getjifenzbShop;
             label_price_1.text = "积分:";
         }
-        label_name.text = tempList[mIndex].name;
-        label_skill.text = GameTextManager.green + tempList[mIndex].pingfen;
-        label_price_2.text = tempList[mIndex].price.ToString();
+        label_name.text = shopList[mIndex].name;
+        label_skill.text = GameTextManager.green + shopList[mIndex].pingfen;
+        label_price_2.text = shopList[mIndex].price.ToString();
 
-        string rateStr = GameDataManager.GetZhuangbeiColor(GameDataManager.GetZhuangbeiRate(tempList[mIndex].skillStr));
+        string rateStr = GameDataManager.GetZhuangbeiColor(GameDataManager.GetZhuangbeiRate(shopList[mIndex].skillStr));
 
-        label_itemName.text = rateStr + tempList[mIndex].name;
+        label_itemName.text = rateStr + shopList[mIndex].name;
 
-        string icon = tempList[mIndex].tu;
+        string icon = shopList[mIndex].tu;
 
         Texture texture = Resources.Load("UI/Textures_icon/" + icon) as Texture;
         texture_icon.mainTexture = texture;

@@ -375,10 +375,10 @@ public class Panel_ui_3_package : MonoBehaviour {
 	//==========================================================================
 	//装备详情
 	//==========================================================================
-	public void ShowPackageElementDetail_Zhuangbei(int mIndex) {
+	public void ShowPackageElementDetail_Zhuangbei(int index) {
 		List<GameData_zbbag> list = GetZhuangbeiList(mTable);
-		if (list == null || mIndex < 0 || mIndex >= list.Count) return;
-		zhuangbeiId = list[mIndex].zbbagid;
+		if (list == null || index < 0 || index >= list.Count) return;
+		zhuangbeiId = list[index].zbbagid;
 		isScrollViewStay = true;
 		RefreshZhuangbeiDetail();
 		// The reply ("updateroleinfo") redraws the wear condition with the current level.

@@ -79,12 +79,12 @@ public class Panel_ui_3_zhuangbeiElement : MonoBehaviour
 
 		        string _lv = GameTextManager.blue+"+"+GameDataManager.gameData_getzbbag_1[i].lv;
 
-		        string _name = _rateColor+GameTextManager.gearRateName[rate];
+		        string _rateName = _rateColor+GameTextManager.gearRateName[rate];
 		 
 		        // The line reads required level, rarity name, item name, then enhancement level,
 		        // for example "Lv.10 <rarity> <name> +3". The colour prefixes apply to the text
 		        // that follows, so the rarity colour is given again before the name.
-		        label_itemName.text = _needlv+" "+_name+" "+_rateColor+GameDataManager.gameData_getzbbag_1[i].name+" "+_lv;
+		        label_itemName.text = _needlv+" "+_rateName+" "+_rateColor+GameDataManager.gameData_getzbbag_1[i].name+" "+_lv;
 
 		        // Shows the gear's score, tinted green.
 		        label_skill.text = GameTextManager.green+GameDataManager.gameData_getzbbag_1[i].pingfen;
@@ -120,9 +120,9 @@ public class Panel_ui_3_zhuangbeiElement : MonoBehaviour
 
 		        string _lv = GameTextManager.blue+"+"+GameDataManager.gameData_getzbbag_2[i].lv;
 
-		        string _name = _rateColor+GameTextManager.gearRateName[rate];
+		        string _rateName = _rateColor+GameTextManager.gearRateName[rate];
 		 
-		        label_itemName.text = _needlv+" "+_name+" "+_rateColor+GameDataManager.gameData_getzbbag_2[i].name+" "+_lv;
+		        label_itemName.text = _needlv+" "+_rateName+" "+_rateColor+GameDataManager.gameData_getzbbag_2[i].name+" "+_lv;
 
 		        label_skill.text = GameTextManager.green+GameDataManager.gameData_getzbbag_2[i].pingfen;
 
@@ -158,9 +158,9 @@ public class Panel_ui_3_zhuangbeiElement : MonoBehaviour
 
 		        string _lv = GameTextManager.blue+"+"+GameDataManager.gameData_getzbbag_3[i].lv;
 
-		        string _name = _rateColor+GameTextManager.gearRateName[rate];
+		        string _rateName = _rateColor+GameTextManager.gearRateName[rate];
 		 
-		        label_itemName.text = _needlv+" "+_name+" "+_rateColor+GameDataManager.gameData_getzbbag_3[i].name+" "+_lv;
+		        label_itemName.text = _needlv+" "+_rateName+" "+_rateColor+GameDataManager.gameData_getzbbag_3[i].name+" "+_lv;
 
 		        label_skill.text = GameTextManager.green+GameDataManager.gameData_getzbbag_3[i].pingfen;
 
@@ -196,9 +196,9 @@ public class Panel_ui_3_zhuangbeiElement : MonoBehaviour
 
 		        string _lv = GameTextManager.blue+"+"+GameDataManager.gameData_getzbbag_4[i].lv;
 
-		        string _name = _rateColor+GameTextManager.gearRateName[rate];
+		        string _rateName = _rateColor+GameTextManager.gearRateName[rate];
 		 
-		        label_itemName.text = _needlv+" "+_name+" "+_rateColor+GameDataManager.gameData_getzbbag_4[i].name+" "+_lv;
+		        label_itemName.text = _needlv+" "+_rateName+" "+_rateColor+GameDataManager.gameData_getzbbag_4[i].name+" "+_lv;
 
 		        label_skill.text = GameTextManager.green+GameDataManager.gameData_getzbbag_4[i].pingfen;
 
@@ -234,9 +234,9 @@ public class Panel_ui_3_zhuangbeiElement : MonoBehaviour
 
 		        string _lv = GameTextManager.blue+"+"+GameDataManager.gameData_getzbbag_5[i].lv;
 
-		        string _name = _rateColor+GameTextManager.gearRateName[rate];
+		        string _rateName = _rateColor+GameTextManager.gearRateName[rate];
 		 
-		        label_itemName.text = _needlv+" "+_name+" "+_rateColor+GameDataManager.gameData_getzbbag_5[i].name+" "+_lv;
+		        label_itemName.text = _needlv+" "+_rateName+" "+_rateColor+GameDataManager.gameData_getzbbag_5[i].name+" "+_lv;
 
 		        label_skill.text = GameTextManager.green+GameDataManager.gameData_getzbbag_5[i].pingfen;
 
@@ -271,9 +271,9 @@ public class Panel_ui_3_zhuangbeiElement : MonoBehaviour
 
 		  string _lv = GameTextManager.blue+"+"+GameDataManager.gameData_getzbbag_6[i].lv;
 
-		  string _name = _rateColor+GameTextManager.gearRateName[rate];
+		  string _rateName = _rateColor+GameTextManager.gearRateName[rate];
 		 
-		  label_itemName.text = _needlv+" "+_name+" "+_rateColor+GameDataManager.gameData_getzbbag_6[i].name+" "+_lv;
+		  label_itemName.text = _needlv+" "+_rateName+" "+_rateColor+GameDataManager.gameData_getzbbag_6[i].name+" "+_lv;
 
 		  label_skill.text = GameTextManager.green+GameDataManager.gameData_getzbbag_6[i].pingfen;
 

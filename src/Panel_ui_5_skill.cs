@@ -341,10 +341,10 @@ public class Panel_ui_5_skill : MonoBehaviour
 
     #region btn_chosenSkill
     /// <summary>
-    /// mIndex is the row's index into gameData_getSkills. It goes into the slot that already holds
+    /// skillIndex is the row's index into gameData_getSkills. It goes into the slot that already holds
     /// it, or else into the first empty slot, so equipping twice does not duplicate.
     /// </summary>
-    public void ClickBtn_chosenSkill(int mIndex)
+    public void ClickBtn_chosenSkill(int skillIndex)
     {
         GameSoundManager.playBtn();
         if (IsSkillCellFull())
@@ -357,9 +357,9 @@ public class Panel_ui_5_skill : MonoBehaviour
         {
             for (int i = 0; i < chosenID.Length; i++)
             {
-                if ((chosenID[i] < 0 && System.Array.IndexOf(chosenID, mIndex) < 0) || mIndex == chosenID[i])//空栏位或者是已装备栏
+                if ((chosenID[i] < 0 && System.Array.IndexOf(chosenID, skillIndex) < 0) || skillIndex == chosenID[i])//空栏位或者是已装备栏
                 {
-                    chosenID[i] = mIndex;
+                    chosenID[i] = skillIndex;
                     break;
                 }
             }

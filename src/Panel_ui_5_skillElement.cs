@@ -39,7 +39,7 @@ public class Panel_ui_5_skillElement : MonoBehaviour
         scrollView = transform.parent;
         // Assumes the hierarchy row, scroll view, then panel; moving the row elsewhere leaves this
         // null.
-        panel_ui_5_skill_script = transform.parent.parent.gameObject.GetComponent<Panel_ui_5_skill>() as Panel_ui_5_skill;
+        panel_ui_5_skill_script = transform.parent.parent.gameObject.GetComponent<Panel_ui_5_skill>();
 
     }
 
@@ -54,9 +54,9 @@ public class Panel_ui_5_skillElement : MonoBehaviour
         label_addAttack.text = "攻击力附加" + GameDataManager.gameData_getSkills[i].addAttack ;
         label_des.text = GameDataManager.gameData_getSkills[i].des ;
         
-        int temp = mIndex + 1;
+        int iconNumber = mIndex + 1;
         // Icons are numbered from 1, so row 0 loads effect_1.
-        Texture texture = (Texture)Resources.Load("UI/Sprites_battleEffect/effect_" + temp) as Texture;
+        Texture texture = (Texture)Resources.Load("UI/Sprites_battleEffect/effect_" + iconNumber);
         texture_icon.mainTexture = texture;
     }
     #endregion

@@ -132,14 +132,14 @@ public class Panel_ui_6_fuBen : MonoBehaviour
                     Buluo_News_Label.ClearText();
                 }
 
-                GameObject prefab = UIRootManager.InstantiateUI(fubenBattlePrefab, transform.parent.gameObject, transform.localPosition);
-                prefab.SetActive(true);
+                GameObject fubenBattle = UIRootManager.InstantiateUI(fubenBattlePrefab, transform.parent.gameObject, transform.localPosition);
+                fubenBattle.SetActive(true);
                 // Scale and position are set after instantiation so the battle view sits at a
                 // fixed offset regardless of this panel's transform.
-                prefab.transform.localScale = new Vector3(1, 1, 1);
-                prefab.transform.localPosition = new Vector3(0, 10, 0);
+                fubenBattle.transform.localScale = new Vector3(1, 1, 1);
+                fubenBattle.transform.localPosition = new Vector3(0, 10, 0);
 
-                prefab.GetComponent<Panel_ui_6_fuBen_Battle>().RefreshFuben();
+                fubenBattle.GetComponent<Panel_ui_6_fuBen_Battle>().RefreshFuben();
             }
         }
 

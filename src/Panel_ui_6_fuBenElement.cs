@@ -26,7 +26,7 @@ public class Panel_ui_6_fuBenElement : MonoBehaviour {
         mIndex = GameDataManager.gameData_getFuben[i].id;
         name.text = GameDataManager.gameData_getFuben[i].name;
         // Assumes the row sits two levels below the Panel_ui_6_fuBen object.
-        mapScript = (Panel_ui_6_fuBen)transform.parent.parent.GetComponent<Panel_ui_6_fuBen>();
+        mapScript = transform.parent.parent.GetComponent<Panel_ui_6_fuBen>();
 		if (Panel_ui_6_fuBen.currentFubenIndex == mIndex) {
 			label_btn.text="选";
 		}else{

@@ -236,12 +236,12 @@ public class Panel_ui_8_shop : MonoBehaviour {
 		{
 			string iconName = GameDataManager.gameData_getShop[mIndex].tu;
 
-			Texture tureT = Resources.Load<Texture>("UI/Textures_icon/" + iconName);
-			texture_packageElementDetailUI_itemIcon.mainTexture = tureT;
+			Texture texture = Resources.Load<Texture>("UI/Textures_icon/" + iconName);
+			texture_packageElementDetailUI_itemIcon.mainTexture = texture;
 
 			label_packageElementDetailUI_itemIconName.text = GameDataManager.gameData_getShop[mIndex].name;
 
-			if (tureT == null)
+			if (texture == null)
 			{
 				label_packageElementDetailUI_itemIconName.gameObject.SetActive(true);
 				texture_packageElementDetailUI_itemIcon.gameObject.SetActive(false);
@@ -264,12 +264,12 @@ public class Panel_ui_8_shop : MonoBehaviour {
 		{
 			string iconName = GameDataManager.gameData_getjifenShop[mIndex].tu;
 
-			Texture tureT = Resources.Load<Texture>("UI/Textures_icon/" + iconName);
-			texture_packageElementDetailUI_itemIcon.mainTexture = tureT;
+			Texture texture = Resources.Load<Texture>("UI/Textures_icon/" + iconName);
+			texture_packageElementDetailUI_itemIcon.mainTexture = texture;
 
 			label_packageElementDetailUI_itemIconName.text = GameDataManager.gameData_getjifenShop[mIndex].name;
 
-			if (tureT == null)
+			if (texture == null)
 			{
 				label_packageElementDetailUI_itemIconName.gameObject.SetActive(true);
 				texture_packageElementDetailUI_itemIcon.gameObject.SetActive(false);

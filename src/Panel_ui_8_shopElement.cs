@@ -55,10 +55,10 @@ public class Panel_ui_8_shopElement : MonoBehaviour {
 
 		string iconName = gsList[mIndex].tu;
 
-		Texture tureT = Resources.Load<Texture>("UI/Textures_icon/" + iconName);
-		texture_icon.mainTexture = tureT;
+		Texture texture = Resources.Load<Texture>("UI/Textures_icon/" + iconName);
+		texture_icon.mainTexture = texture;
 
-		if (tureT == null)
+		if (texture == null)
 		{
 			label_name.gameObject.SetActive(true);
 			texture_icon.gameObject.SetActive(false);

@@ -538,9 +538,9 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 				obj_playerDetail_empty_kong3.gameObject.SetActive(false);
 			}
 			
-			string tuhao = GameTextManager.blue + "+" + GameDataManager.gameData_rankpk.player[mIndex].zb[weaponIndex].lv.ToString();
+			string levelText = GameTextManager.blue + "+" + GameDataManager.gameData_rankpk.player[mIndex].zb[weaponIndex].lv.ToString();
 			string rateName = color + GameTextManager.gearRateName[rate];
-			label_gearDetail_name.text = rateName + " " +color + GameDataManager.gameData_rankpk.player[mIndex].zb[weaponIndex].name + " " + tuhao;
+			label_gearDetail_name.text = rateName + " " +color + GameDataManager.gameData_rankpk.player[mIndex].zb[weaponIndex].name + " " + levelText;
 			
 			// Skill labels are cleared first so lines from an item shown earlier do not remain
 			// when this item has fewer.
@@ -651,9 +651,9 @@ public class Panel_ui_9_leaderboard : MonoBehaviour
 				obj_playerDetail_empty_kong3.gameObject.SetActive(false);
 			}
 			
-			string tuhao = GameTextManager.blue + "+" + GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].lv.ToString();
+			string levelText = GameTextManager.blue + "+" + GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].lv.ToString();
 			string rateName = color + GameTextManager.gearRateName[rate];
-			label_gearDetail_name.text = rateName + " " +color + GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].name + " " + tuhao;
+			label_gearDetail_name.text = rateName + " " +color + GameDataManager.gameData_ranklv.player[mIndex].zb[weaponIndex].name + " " + levelText;
 			
 			for (int i = 0; i < label_gearDetail_skill.Length; i++) 
 			{

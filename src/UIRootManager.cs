@@ -111,11 +111,11 @@ public class UIRootManager : MonoBehaviour
     public GameObject[] SetScrollViewElements(GameObject prefab, GameObject parent, GameObject thisGameObject, int totalElmentAmount, int elementInterval)
     {
         Transform tmpFirstElement = thisGameObject.transform.Find("Scroll View/FirstElementPosition");
-        BoxCollider tmpColloder = thisGameObject.transform.Find("Scroll View/ScrollViewCollider_sprite").GetComponent<BoxCollider>();
+        BoxCollider scrollCollider = thisGameObject.transform.Find("Scroll View/ScrollViewCollider_sprite").GetComponent<BoxCollider>();
 
         // Example: 12 rows of 50 over a collider 300 high gives a scale of 2; fewer rows than fill
         // the view stay at scale 1 so the collider never shrinks.
-        float scrollViewScaleValue = ((float)totalElmentAmount * (float)elementInterval) / tmpColloder.size.y;
+        float scrollViewScaleValue = ((float)totalElmentAmount * elementInterval) / scrollCollider.size.y;
         if (scrollViewScaleValue < 1)
         {
             scrollViewScaleValue = 1;
