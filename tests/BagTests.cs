@@ -312,7 +312,7 @@ public class BagTests
         Assert.Empty(Rows());
     }
 
-    // G16: the gear tab opens from a tab other than battle, and the next tab opened is filled.
+    // The gear tab opens from a tab other than battle, and the next tab opened is filled.
     [Fact]
     public void GearTabOpensFromAnyTabAndTheNextTabIsFilled()
     {
