@@ -1549,9 +1549,7 @@ public class GameWWWManager : MonoBehaviour {
 	public static void Res_chuanRes(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args) {
 		HideServerBlock();
 		if (args != null && args.Length > 0) {
-		Dictionary<string, object> dictData = args[0] as Dictionary<string, object>;
-			 
-			var data = dictData ;
+		Dictionary<string, object> data = args[0] as Dictionary<string, object>;
 
 			int success = Convert.ToInt32(data["success"]);
 			if(success == 1){
@@ -1568,9 +1566,7 @@ public class GameWWWManager : MonoBehaviour {
 	public static void Res_tuoRes(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args) {
 		HideServerBlock();
 		if (args != null && args.Length > 0) {
-			Dictionary<string, object> dictData = args[0] as Dictionary<string, object>;
-
-			var data = dictData ;
+			Dictionary<string, object> data = args[0] as Dictionary<string, object>;
 			
 			int success = Convert.ToInt32(data["success"]);
 			if(success == 1){
