@@ -367,8 +367,6 @@ public class GamePlay_Panel : MonoBehaviour
             currentIndex = 5;
             DestroyOtherPanels(currentIndex);
 
-            // This looks up a literal name, not uiPanelName[5], so it only removes an object with
-            // exactly this name.
             Transform temp = uiRoot.transform.Find("Panel_ui_6_fuBen(Clone)");
             if (temp != null) Destroy(temp.gameObject);
 
